@@ -28,10 +28,10 @@ namespace UseCaseManager
         private static DataStoreInMemory _loadedDataStore;
 
         /// <summary>
-        /// Holds "NewProject.dat" after New, which SaveFile treats as a file that has never been
-        /// saved.
+        /// Holds "NewProject.dat" at start and after New, which SaveFile treats as a file that has
+        /// never been saved.
         /// </summary>
-        private static string _dataFileLocation;
+        private static string _dataFileLocation = "NewProject.dat";
 
         [STAThread]
         static void Main()
@@ -139,7 +139,7 @@ namespace UseCaseManager
             // The Manage Use Cases submenu is added last, so the File menu comes first in the menu
             // bar.
             var mainMenu = new HabaneroMenu("Main", programForm, GlobalUIRegistry.ControlFactory);
-            HabaneroMenu.Item fileMenu = mainMenu.AddSubMenu("&File");
+            HabaneroMenu fileMenu = mainMenu.AddSubMenu("&File");
             HabaneroMenu.Item newFileMenuItem = fileMenu.AddMenuItem("&New");
             newFileMenuItem.CustomHandler += ((sender, e) => NewFile());
             HabaneroMenu.Item openDatFileMenuItem = fileMenu.AddMenuItem("&Open");
@@ -243,17 +243,18 @@ namespace UseCaseManager
         /// </summary>
         private static void SaveFile()
         {
-            // The project is saved to the store before any file is written, so the file gets its
-            // latest state.
-            UseCaseManagerRegistry.CurrentProject.Save();
             // A file that has never been saved has no real path yet, so the user is asked for one.
             if (_dataFileLocation == "NewProject.dat")
             {
                 SaveAsFile();
             }
             else
-                
+            {
+                // The project is saved to the store before any file is written, so the file gets its
+                // latest state.
+                UseCaseManagerRegistry.CurrentProject.Save();
                 SaveCurrentDataStore();
+            }
         }
         /// <summary>
         /// Handler for the Save As item of the File menu.
