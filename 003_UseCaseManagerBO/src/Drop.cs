@@ -53,6 +53,7 @@ namespace UseCaseManager.BO
             set { this.SetPropertyValue("ReleaseID", value); }
         }
         
+        [System.Xml.Serialization.XmlIgnore]
         public virtual Release Release
         {
             get { return ((Release)(this.Relationships.GetRelatedObject("Release"))); }
@@ -172,6 +173,7 @@ namespace UseCaseManager.BO
             UseCases.ForEach(useCase =>useCase.SetBaseline() );
         }
 
+        [System.Xml.Serialization.XmlIgnore]
         public int PlotPointsAssigned
         {
             get { return _plotPointsAssigned; }
@@ -179,17 +181,28 @@ namespace UseCaseManager.BO
             internal set { _plotPointsAssigned = value; }
         }
 
+        [System.Xml.Serialization.XmlIgnore]
         public int PlotPointsBaseline
         {
             get { return _plotPointsBaseline; }
             internal set { _plotPointsBaseline = value; }
         }
 
+        [System.Xml.Serialization.XmlIgnore]
         public int PlotPointsCompleted
         {
             get { return _plotPointsCompleted; }
             internal set { _plotPointsCompleted = value; }
         }
+
+        [System.Xml.Serialization.XmlIgnore]
+        public int CumulativePointsAssignedRemaining { get; internal set; }
+
+        [System.Xml.Serialization.XmlIgnore]
+        public int CumulativePointsBaselineRemaining { get; internal set; }
+
+        [System.Xml.Serialization.XmlIgnore]
+        public int CumulativePointsCompletedRemaining { get; internal set; }
         public override string ToString()
         {
             // Falls back to the end date text when the drop has no name.

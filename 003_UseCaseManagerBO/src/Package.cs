@@ -42,6 +42,7 @@ namespace UseCaseManager.BO
         /// <summary>
         /// Gets and sets the related 'Project' object
         /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
         public virtual Project Project
         {
             get { return ((Project)(this.Relationships.GetRelatedObject("Project"))); }

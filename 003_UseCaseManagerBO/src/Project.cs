@@ -166,16 +166,16 @@ namespace UseCaseManager.BO
             get
             {
                 BusinessObjectCollection<Package> packages = Packages;
-                foreach (Package package in packages)
-                {
-                    RegisterForUseCasesEvents(package);
-                }
-                // These subscriptions are added again on every read, so handlers accumulate and
-                // each added use case is inserted once per earlier read.
-                packages.BusinessObjectAdded += Packages_OnBusinessObjectAdded;
-                packages.BusinessObjectRemoved += Packages_OnBusinessObjectRemoved;
                 if (_useCases == null)
                 {
+                    foreach (Package package in packages)
+                    {
+                        RegisterForUseCasesEvents(package);
+                    }
+                    // Subscribed once, when the cache is built, so each added use case is inserted
+                    // once.
+                    packages.BusinessObjectAdded += Packages_OnBusinessObjectAdded;
+                    packages.BusinessObjectRemoved += Packages_OnBusinessObjectRemoved;
                     _useCases = new BusinessObjectCollection<UseCase>();
                     // Built only once; after that, changes reach the cache only through the
                     // registered handlers.

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Habanero.BO;
 using Habanero.Base.Exceptions;
 
@@ -145,6 +146,34 @@ namespace UseCaseManager.BO
         {
             // Baselines only the use cases allocated to this release's drops.
             Drops.ForEach(drop => drop.SetBaseline());
+        }
+
+        public void AssignCumulativePointsAssignedRemainingToDrops()
+        {
+            AssignRemainingToDrops(PointsAssigned, drop => drop.PointsAssigned, (drop, remaining) => drop.CumulativePointsAssignedRemaining = remaining);
+        }
+
+        public void AssignCumulativeBaselinePointsRemainingToDrops()
+        {
+            AssignRemainingToDrops(PointsBaseline, drop => drop.PointsBaseline, (drop, remaining) => drop.CumulativePointsBaselineRemaining = remaining);
+        }
+
+        public void AssignCumulativePointsCompletedRemainingToDrops()
+        {
+            AssignRemainingToDrops(PointsCompleted, drop => drop.PointsCompleted, (drop, remaining) => drop.CumulativePointsCompletedRemaining = remaining);
+        }
+
+        /// <summary>
+        /// Walks the drops by end date, giving each the release total less the running sum up to and
+        /// including that drop (drops of 10, 4 and 6 points show 10, 6, 0).
+        /// </summary>
+        private void AssignRemainingToDrops(int total, Func<Drop, int?> points, Action<Drop, int> assign)
+        {
+            foreach (Drop drop in Drops.OrderBy(drop => drop.EndDate).ToList())
+            {
+                total -= points(drop).Value;
+                assign(drop, total);
+            }
         }
     
         #region Overridden methods

@@ -121,6 +121,7 @@ namespace UseCaseManager.BO
         /// <summary>
         /// Resolved through the "Package" relationship, which must agree with PackageID.
         /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
         public virtual Package Package
         {
             get { return ((Package)(this.Relationships.GetRelatedObject("Package"))); }
@@ -188,6 +189,7 @@ namespace UseCaseManager.BO
         ///Points that were estimated for this use case when the 
         ///project went live at the start of the first drop
         ///</summary>
+        [System.Xml.Serialization.XmlIgnore]
         public int? PointsBaseline
         {
             // Read through the same property store as the generated properties, so

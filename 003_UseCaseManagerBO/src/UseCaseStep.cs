@@ -60,6 +60,7 @@ namespace UseCaseManager.BO
         /// <summary>
         /// Resolved through the "UseCase" relationship rather than by UseCaseID directly.
         /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
         public virtual UseCase UseCase
         {
             get { return ((UseCase)(this.Relationships.GetRelatedObject("UseCase"))); }

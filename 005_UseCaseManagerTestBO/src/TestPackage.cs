@@ -154,7 +154,7 @@ namespace UseCaseManager.Test.BO
 			string packageName = TestUtils.GetRandomString(); 			package.PackageName = packageName;
             // A saved project supplies a real ProjectID, because ProjectID is the key the Project
             // relationship resolves through.
-            Guid projectID = TestUtilsProject.CreateSavedProject().ProjectID; 			package.ProjectID = projectID;
+            Guid? projectID = TestUtilsProject.CreateSavedProject().ProjectID; 			package.ProjectID = projectID;
 
             //---------------Test Result -----------------------
 			Assert.AreEqual(packageName, package.PackageName);
@@ -168,7 +168,7 @@ namespace UseCaseManager.Test.BO
 		    //---------------Set up test pack-------------------
 			Package package = new Package();
 			string packageName = TestUtils.GetRandomString(); 			package.PackageName = packageName;
-            Guid projectID = TestUtilsProject.CreateSavedProject().ProjectID; 			package.ProjectID = projectID;
+            Guid? projectID = TestUtilsProject.CreateSavedProject().ProjectID; 			package.ProjectID = projectID;
 
             //---------------Test Result -----------------------
 			Assert.AreEqual(packageName, package.GetPropertyValue("PackageName"));
@@ -182,7 +182,7 @@ namespace UseCaseManager.Test.BO
 		    //---------------Set up test pack-------------------
 			Package package = new Package();
 			string newPackageName = TestUtils.GetRandomString(); 			package.SetPropertyValue("PackageName", newPackageName);
-            Guid projectID = TestUtilsProject.CreateSavedProject().ProjectID; 			package.SetPropertyValue("ProjectID", projectID);
+            Guid? projectID = TestUtilsProject.CreateSavedProject().ProjectID; 			package.SetPropertyValue("ProjectID", projectID);
 
 			//---------------Test Result -----------------------
 			Assert.AreEqual(newPackageName, package.PackageName);

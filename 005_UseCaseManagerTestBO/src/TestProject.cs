@@ -184,7 +184,7 @@ namespace UseCaseManager.Test.BO
             Assert.AreNotEqual(aUseCase.PointsAssigned, aUseCase.PointsBaseline);
             // The project totals must diverge as well, so totals are taken from the assigned and
             // baseline values separately.
-            Assert.AreNotEqual(aProject.TotalPointsAssigned, aProject.TotalBaselinePoints);
+            Assert.AreNotEqual(aProject.PointsAssigned, aProject.PointsBaseline);
         }
 
         private void CheckIfTestShouldBeIgnored()
@@ -621,6 +621,42 @@ namespace UseCaseManager.Test.BO
             // ----------
             Assert.IsNotNull(exAfterDeletion, "Should have thrown exception due to deletion prevention");
 			Assert.IsTrue(exAfterDeletion.Message.Contains("There are 1 objects related through the 'Releases' relationship that need to be deleted first"));
+        }
+    
+        [Test]
+        public void Test_AllUseCases_ReadTwice_ListsEachUseCaseOnce()
+        {
+            Project project = TestUtilsProject.CreateSavedProject();
+            Package package = TestUtilsPackage.CreateUnsavedValidPackage();
+            project.Packages.Add(package);
+            package.UseCases.Add(TestUtilsUseCase.CreateUnsavedValidUseCase());
+            Assert.AreEqual(1, project.AllUseCases.Count);
+            Assert.AreEqual(1, project.AllUseCases.Count);
+            package.UseCases.Add(TestUtilsUseCase.CreateUnsavedValidUseCase());
+            Assert.AreEqual(2, project.AllUseCases.Count);
+        }
+
+        [Test]
+        public void Test_PlotPoints_PastDrops_BurnDownToZero()
+        {
+            // Two past drops with one use case of 10 and 4 points each, completed in its drop.
+            Project project = TestUtilsProject.CreateUnsavedValidProject();
+            Release release = TestUtilsRelease.CreateUnsavedValidRelease();
+            project.Releases.Add(release);
+            foreach (int points in new[] {10, 4})
+            {
+                Drop drop = release.Drops.CreateBusinessObject();
+                drop.EndDate = DateTime.Today.AddDays(7 * (release.Drops.Count - 3));
+                drop.StartDate = drop.EndDate.Value.AddDays(-6);
+                UseCase useCase = TestUtilsUseCase.CreateUnsavedValidUseCase(drop, points);
+                useCase.CompletedInDropID = drop.DropID;
+                drop.UseCases.Add(useCase);
+            }
+            project.Save();
+            int[] expected = {14, 4, 0};
+            Assert.AreEqual(expected, project.PlotPointsAssigned().Select(item => item.Value).ToArray());
+            Assert.AreEqual(expected, project.PlotPointsBaseline().Select(item => item.Value).ToArray());
+            Assert.AreEqual(expected, project.PlotPointsCompleted().Select(item => item.Value).ToArray());
         }
     }
 }

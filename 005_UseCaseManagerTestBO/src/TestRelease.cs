@@ -63,7 +63,7 @@ namespace UseCaseManager.Test.BO
             Assert.AreEqual(2, release.Drops.Count);
 
             //---------------Execute Test ----------------------
-            int totalFromBO = release.TotalAssignedPoints;
+            int totalFromBO = release.PointsAssigned;
             //---------------Test Result -----------------------
             int total = drop1.PointsAssigned.GetValueOrDefault() + 
                 drop2.PointsAssigned.GetValueOrDefault();
@@ -82,7 +82,7 @@ namespace UseCaseManager.Test.BO
             Assert.AreEqual(2, release.Drops.Count);
 
             //---------------Execute Test ----------------------
-            int releaseBaselinePoints = release.TotalBaselinePoints;
+            int releaseBaselinePoints = release.PointsBaseline;
             //---------------Test Result -----------------------
             int total = drop1.PointsBaseline.GetValueOrDefault() +
                 drop2.PointsBaseline.GetValueOrDefault();
@@ -112,7 +112,7 @@ namespace UseCaseManager.Test.BO
             Assert.AreEqual(2, release.Drops.Count);
 
             //---------------Execute Test ----------------------
-            int releaseCompletedPoints = release.TotalPointsCompleted;
+            int releaseCompletedPoints = release.PointsCompleted;
             //---------------Test Result -----------------------
             int total = drop1.PointsCompleted.GetValueOrDefault() +
                 drop2.PointsCompleted.GetValueOrDefault();
@@ -132,7 +132,7 @@ namespace UseCaseManager.Test.BO
             release.Drops.Add(drop1);
             // With only one drop, the release total equals that drop's points, so the expected
             // remainder is 0 even though the drop has points.
-            int pointsExpectedRemaining = release.TotalAssignedPoints - drop1.PointsAssigned.GetValueOrDefault();
+            int pointsExpectedRemaining = release.PointsAssigned - drop1.PointsAssigned.GetValueOrDefault();
             Assert.AreEqual(5, drop1.UseCases.Count);
             Assert.AreEqual(1, release.Drops.Count);
             Assert.AreEqual(0, pointsExpectedRemaining);
@@ -162,7 +162,7 @@ namespace UseCaseManager.Test.BO
             release.AssignCumulativePointsAssignedRemainingToDrops();
             // The totals are read after the assignment call, so the expected values reflect the
             // same drops that were just updated.
-            int releasePointsTotal = release.TotalAssignedPoints;
+            int releasePointsTotal = release.PointsAssigned;
             // With assigned points per drop of, for example, 10 and 4, the release total is 14,
             // drop1 should be left with 14 - 10 = 4 and the last drop with 0.
             int? expectedPointsRemaining = releasePointsTotal - drop1.PointsAssigned;
@@ -191,7 +191,7 @@ namespace UseCaseManager.Test.BO
             //count down the total release point assigned by the current drop to get remaining
             //for next drop
             release.AssignCumulativePointsAssignedRemainingToDrops();
-            int releaseAssignedPointsTotal = release.TotalAssignedPoints;
+            int releaseAssignedPointsTotal = release.PointsAssigned;
             // For example, with drops of 10, 4 and 6 points the total is 20, so the drops should
             // be left with 10, 6 and 0 in end-date order.
             int? expectedPointsRemaining = releaseAssignedPointsTotal - drop1.PointsAssigned;
@@ -220,7 +220,7 @@ namespace UseCaseManager.Test.BO
             release.Drops.Add(drop1);
             // With only one drop, the release total equals that drop's baseline, so the expected
             // remainder is 0.
-            int pointsExpectedRemaining = release.TotalBaselinePoints - drop1.PointsBaseline.GetValueOrDefault();
+            int pointsExpectedRemaining = release.PointsBaseline - drop1.PointsBaseline.GetValueOrDefault();
             Assert.AreEqual(5, drop1.UseCases.Count);
             Assert.AreEqual(1, release.Drops.Count);
             Assert.AreEqual(0, pointsExpectedRemaining);
@@ -246,7 +246,7 @@ namespace UseCaseManager.Test.BO
             //count down the total releas point assigned by the current drop to get remaining
             //for next drop
             release.AssignCumulativeBaselinePointsRemainingToDrops();
-            int releasePointsTotal = release.TotalBaselinePoints;
+            int releasePointsTotal = release.PointsBaseline;
             // The expected remainder depends on drop order, so the helper's ordering by end date
             // is what makes drop1 the first drop counted down.
             int? expectedPointsRemaining = releasePointsTotal - drop1.PointsBaseline;
@@ -340,7 +340,7 @@ namespace UseCaseManager.Test.BO
             //count down the Total release point assigned by the current drop to get remaining
             //for next drop
             release.AssignCumulativeBaselinePointsRemainingToDrops();
-            int releaseTotalBaselinePoints = release.TotalBaselinePoints;
+            int releaseTotalBaselinePoints = release.PointsBaseline;
             // For example, baselines of 8, 5 and 2 give a total of 15, so the drops should be left
             // with 7, 2 and 0 in end-date order.
             int? expectedPointsRemaining = releaseTotalBaselinePoints - drop1.PointsBaseline;
@@ -919,6 +919,25 @@ namespace UseCaseManager.Test.BO
             // The message reports how many related drops must be deleted first, here 1.
             Assert.IsTrue(err.Message.Contains(
                 "There are 1 objects related through the 'Drops' relationship that need to be deleted first"));
+        }
+    
+        [Test]
+        public void Test_Calculate_CompletedPointsRemaining_ThreeDrops()
+        {
+            //---------------Set up test pack-------------------
+            Release release = TestUtilsRelease.CreateSavedRelease();
+            foreach (int points in new[] {10, 4, 6})
+            {
+                Drop drop = release.Drops.CreateBusinessObject();
+                drop.EndDate = DateTime.Today.AddDays(release.Drops.Count);
+                UseCase useCase = TestUtilsUseCase.CreateUnsavedValidUseCase(drop, points);
+                useCase.CompletedInDropID = drop.DropID;
+                useCase.Save();
+            }
+            //---------------Execute Test ----------------------
+            release.AssignCumulativePointsCompletedRemainingToDrops();
+            //---------------Test Result -----------------------
+            Assert.AreEqual(new[] {10, 6, 0}, release.Drops.ConvertAll(drop => drop.CumulativePointsCompletedRemaining).ToArray());
         }
     }
 }

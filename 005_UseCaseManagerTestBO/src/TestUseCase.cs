@@ -46,8 +46,8 @@ namespace UseCaseManager.Test.BO
 			
 			// The ID is filled in at construction, so a new object already has a key before it is
 			// saved.
-			Assert.IsNotNull(bo.UserCaseID);
-			Assert.IsInstanceOfType(bo.Props["UserCaseID"].PropertyType, bo.UserCaseID);
+			Assert.IsNotNull(bo.UseCaseID);
+			Assert.IsInstanceOfType(bo.Props["UseCaseID"].PropertyType, bo.UseCaseID);
 			Assert.IsNull(bo.PackageID);
 			Assert.IsNull(bo.UseCaseNumber);
 			Assert.IsNull(bo.UseCaseName);
@@ -88,7 +88,7 @@ namespace UseCaseManager.Test.BO
             // Loads through the broker using the object ID; if the object is still cached, the
             // same instance may come back, so this test does not prove a database read.
             UseCase reloadedUseCase = Broker.GetBusinessObject<UseCase>(useCase.ID);
-			Assert.AreEqual(useCase.UserCaseID, reloadedUseCase.UserCaseID);
+			Assert.AreEqual(useCase.UseCaseID, reloadedUseCase.UseCaseID);
 			Assert.AreEqual(useCase.PackageID, reloadedUseCase.PackageID);
 			Assert.AreEqual(useCase.UseCaseNumber, reloadedUseCase.UseCaseNumber);
 			Assert.AreEqual(useCase.UseCaseName, reloadedUseCase.UseCaseName);
@@ -151,8 +151,8 @@ namespace UseCaseManager.Test.BO
 			useCase.PostConditions = (string)_PostConditions;
 			object _Trigger  = TestUtils.GetRandomString();
 			useCase.Trigger = (string)_Trigger;
-			object _UserLastUpdated  = TestUtils.GetRandomDate();
-			useCase.UserLastUpdated = (DateTime?)_UserLastUpdated;
+			object _UserLastUpdated  = TestUtils.GetRandomString();
+			useCase.UserLastUpdated = (string)_UserLastUpdated;
 			object _DateTimeLastUpdated  = TestUtils.GetRandomDate();
 			useCase.DateTimeLastUpdated = (DateTime?)_DateTimeLastUpdated;
 			object _DropID  = Guid.NewGuid();
@@ -203,8 +203,8 @@ namespace UseCaseManager.Test.BO
 			bo.PostConditions = (string)_PostConditions;
 			object _Trigger  = TestUtils.GetRandomString();
 			bo.Trigger = (string)_Trigger;
-			object _UserLastUpdated  = TestUtils.GetRandomDate();
-			bo.UserLastUpdated = (DateTime?)_UserLastUpdated;
+			object _UserLastUpdated  = TestUtils.GetRandomString();
+			bo.UserLastUpdated = (string)_UserLastUpdated;
 			object _DateTimeLastUpdated  = TestUtils.GetRandomDate();
 			bo.DateTimeLastUpdated = (DateTime?)_DateTimeLastUpdated;
 			object _DropID  = Guid.NewGuid();
@@ -246,8 +246,8 @@ namespace UseCaseManager.Test.BO
 			bo.PostConditions = (string)_PostConditions;
 			object _Trigger  = TestUtils.GetRandomString();
 			bo.Trigger = (string)_Trigger;
-			object _UserLastUpdated  = TestUtils.GetRandomDate();
-			bo.UserLastUpdated = (DateTime?)_UserLastUpdated;
+			object _UserLastUpdated  = TestUtils.GetRandomString();
+			bo.UserLastUpdated = (string)_UserLastUpdated;
 			object _DateTimeLastUpdated  = TestUtils.GetRandomDate();
 			bo.DateTimeLastUpdated = (DateTime?)_DateTimeLastUpdated;
 			object _DropID  = Guid.NewGuid();
@@ -293,7 +293,7 @@ namespace UseCaseManager.Test.BO
 			bo.SetPropertyValue("PostConditions", _PostConditions);
 			object _Trigger  = TestUtils.GetRandomString();
 			bo.SetPropertyValue("Trigger", _Trigger);
-			object _UserLastUpdated  = TestUtils.GetRandomDate();
+			object _UserLastUpdated  = TestUtils.GetRandomString();
 			bo.SetPropertyValue("UserLastUpdated", _UserLastUpdated);
 			object _DateTimeLastUpdated  = TestUtils.GetRandomDate();
 			bo.SetPropertyValue("DateTimeLastUpdated", _DateTimeLastUpdated);
@@ -355,8 +355,8 @@ namespace UseCaseManager.Test.BO
 		    // database constraints.
 		    BORegistry.DataAccessor = new DataAccessorInMemory();
 		    UseCase bo = TestUtilsUseCase.CreateUnsavedValidUseCase();
-			// UserCaseID is cleared as well, to show that the key itself is compulsory.
-			bo.UserCaseID = null;
+			// UseCaseID is cleared as well, to show that the key itself is compulsory.
+			bo.UseCaseID = null;
 			bo.PackageID = null;
 			bo.UseCaseName = null;
 		    try
@@ -366,9 +366,9 @@ namespace UseCaseManager.Test.BO
 		    }
 		    catch (BusObjectInAnInvalidStateException ex)
 		    {
-		        // Habanero builds labels from the property names, so "UserCaseID" shows up as
-		        // "User Case I D"; the checks look for that exact text.
-		        StringAssert.Contains("User Case I D' is a compulsory field and has no value", ex.Message);
+		        // Habanero builds labels from the property names, so "UseCaseID" shows up as
+		        // "Use Case I D"; the checks look for that exact text.
+		        StringAssert.Contains("Use Case I D' is a compulsory field and has no value", ex.Message);
 		        StringAssert.Contains("Package ID' is a compulsory field and has no value", ex.Message);
 		        StringAssert.Contains("Use Case Name' is a compulsory field and has no value", ex.Message);
 		    }
@@ -381,7 +381,7 @@ namespace UseCaseManager.Test.BO
             ClassDef def = ClassDef.Get<UseCase>();
 			// WriteNew means the key can only be set before the first save; every other property
 			// can be read and written.
-			Assert.AreEqual("WriteNew", def.PropDefColIncludingInheritance["UserCaseID"].ReadWriteRule.ToString());
+			Assert.AreEqual("WriteNew", def.PropDefColIncludingInheritance["UseCaseID"].ReadWriteRule.ToString());
 			Assert.AreEqual("ReadWrite", def.PropDefColIncludingInheritance["PackageID"].ReadWriteRule.ToString());
 			Assert.AreEqual("ReadWrite", def.PropDefColIncludingInheritance["UseCaseNumber"].ReadWriteRule.ToString());
 			Assert.AreEqual("ReadWrite", def.PropDefColIncludingInheritance["UseCaseName"].ReadWriteRule.ToString());
@@ -439,7 +439,7 @@ namespace UseCaseManager.Test.BO
             BORegistry.DataAccessor = new DataAccessorInMemory();
 		    UseCase useCase = TestUtilsUseCase.CreateSavedUseCase();
 		    UseCaseStep useCaseStep = TestUtilsUseCaseStep.CreateUnsavedValidUseCaseStep();
-		    useCaseStep.UseCaseID = useCase.UserCaseID;
+		    useCaseStep.UseCaseID = useCase.UseCaseID;
 		    useCaseStep.Save();
             BusinessObjectManager.Instance.ClearLoadedObjects();
             GC.Collect();
@@ -466,7 +466,7 @@ namespace UseCaseManager.Test.BO
             CheckIfTestShouldBeIgnored();
             UseCase useCase = TestUtilsUseCase.CreateSavedUseCase();
             UseCaseStep useCaseStep = TestUtilsUseCaseStep.CreateUnsavedValidUseCaseStep();
-            useCaseStep.UseCaseID = useCase.UserCaseID;
+            useCaseStep.UseCaseID = useCase.UseCaseID;
             useCaseStep.Save();
 
 		    Assert.AreEqual(1, useCase.UseCaseSteps.Count);

@@ -155,7 +155,7 @@ namespace UseCaseManager.Test.BO
             UseCaseStep businessObject = new UseCaseStep();
 
             // A saved parent use case supplies a UseCaseID that refers to an existing record.
-            object expectedUseCaseID = TestUtilsUseCase.CreateSavedUseCase().UserCaseID;
+            object expectedUseCaseID = TestUtilsUseCase.CreateSavedUseCase().UseCaseID;
             businessObject.UseCaseID = (Guid)expectedUseCaseID;
             object expectedStepNumber = TestUtils.GetRandomInt();
             businessObject.StepNumber = (int)expectedStepNumber;
@@ -179,7 +179,7 @@ namespace UseCaseManager.Test.BO
             CheckIfTestShouldBeIgnored();
             UseCaseStep businessObject = new UseCaseStep();
 
-            object expectedUseCaseID = TestUtilsUseCase.CreateSavedUseCase().UserCaseID;
+            object expectedUseCaseID = TestUtilsUseCase.CreateSavedUseCase().UseCaseID;
             businessObject.UseCaseID = (Guid)expectedUseCaseID;
             object expectedStepNumber = TestUtils.GetRandomInt();
             businessObject.StepNumber = (int)expectedStepNumber;
@@ -206,7 +206,7 @@ namespace UseCaseManager.Test.BO
             CheckIfTestShouldBeIgnored();
             UseCaseStep businessObject = new UseCaseStep();
 
-            object expectedUseCaseID = TestUtilsUseCase.CreateSavedUseCase().UserCaseID;
+            object expectedUseCaseID = TestUtilsUseCase.CreateSavedUseCase().UseCaseID;
             // The reverse of the getter test: values set by name must appear through the typed
             // properties.
             businessObject.SetPropertyValue("UseCaseID", expectedUseCaseID);

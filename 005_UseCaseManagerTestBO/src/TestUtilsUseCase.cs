@@ -54,7 +54,7 @@ namespace UseCaseManager.Test.BO
             useCase.PreConditions = (string)TestUtils.GetRandomString();
             useCase.PostConditions = (string) TestUtils.GetRandomString();
             useCase.Trigger = (string) TestUtils.GetRandomString();
-            useCase.UserLastUpdated = TestUtils.GetRandomDate();
+            useCase.UserLastUpdated = TestUtils.GetRandomString();
             useCase.DateTimeLastUpdated = TestUtils.GetRandomDate();
             // Null is allowed here. Helpers that pass null build use cases with no assigned
             // points.

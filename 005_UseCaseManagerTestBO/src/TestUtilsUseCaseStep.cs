@@ -19,7 +19,7 @@ namespace UseCaseManager.Test.BO
             UseCaseStep useCaseStep = new UseCaseStep();
             // Saving a parent use case first means the step holds the ID of a row that really
             // exists, so its foreign key resolves when the step is saved.
-            useCaseStep.UseCaseID = TestUtilsUseCase.CreateSavedUseCase().UserCaseID;
+            useCaseStep.UseCaseID = TestUtilsUseCase.CreateSavedUseCase().UseCaseID;
             useCaseStep.StepNumber = TestUtils.GetRandomInt();
             useCaseStep.StepDescription = TestUtils.GetRandomString();
             // On UseCaseStep, UserLastUpdated takes a string, unlike the date used on UseCase.
