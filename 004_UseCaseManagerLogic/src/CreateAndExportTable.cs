@@ -5,6 +5,7 @@ using www.evneren.ro.caltazo.ExportDLL;
 using System.Data;
 using Habanero.Util;
 using Habanero.BO;
+using ClassDefinition = Habanero.BO.ClassDefinition;
 using Habanero.Base;
 using UseCaseManager.BO;
 
@@ -54,7 +55,7 @@ namespace UseCaseManager.Logic
 
         public static DataTable GetDataTable(Project project)
         {
-            EditableDataSetProvider dataSetProvider = new EditableDataSetProvider(project.Packages);
+            EditableDataSetProvider dataSetProvider = new EditableDataSetProvider(project.AllUseCases);
             DataTable dt = dataSetProvider.GetDataTable(ClassDefinition.ClassDef.Get<UseCase>().UIDefCol["default"].UIGrid);
             dt.Columns.Remove("HABANERO_OBJECTID");
             return dt;

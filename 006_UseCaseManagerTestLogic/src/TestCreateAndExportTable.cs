@@ -1,5 +1,11 @@
 using System;
+using System.ComponentModel;
 using System.Data;
+using System.IO;
+using System.Linq;
+using DocumentFormat.OpenXml.Packaging;
+using Table = DocumentFormat.OpenXml.Wordprocessing.Table;
+using TableRow = DocumentFormat.OpenXml.Wordprocessing.TableRow;
 using NUnit.Framework;
 using UseCaseManager.BO;
 using UseCaseManager.Logic;
@@ -52,6 +58,48 @@ namespace UseCaseManager.Test.Logic
             catch (ArgumentNullException ex)
             {
                 StringAssert.Contains("release", ex.Message);
+            }
+        }
+
+        [Test]
+        public void Test_ExportToCSV_WritesARowPerDrop()
+        {
+            Release release = TestUtilsProjectWithUseCases.CreateSavedProject().Releases[0];
+            File.Delete("Drops.csv");
+            try
+            {
+                CreateAndExportTable.ExportToCSV(release);
+            }
+            catch (Win32Exception)
+            {
+                // Mono cannot open the written file with a desktop program; the file is written first.
+            }
+
+            string[] lines = File.ReadAllLines("Drops.csv");
+            // A header line, then a row per drop.
+            Assert.AreEqual(1 + 2, lines.Length);
+            foreach (Drop drop in release.Drops)
+            {
+                StringAssert.Contains(drop.Name, lines[1] + lines[2]);
+            }
+        }
+
+        [Test]
+        public void Test_ExportDropsToWord_WritesATableOfTheUseCases()
+        {
+            Project project = TestUtilsProjectWithUseCases.CreateSavedProject();
+            File.Delete("UseCases.docx");
+
+            CreateAndExportTable.ExportDropsToWord(project);
+
+            using (WordprocessingDocument document = WordprocessingDocument.Open("UseCases.docx", false))
+            {
+                Table table = document.MainDocumentPart.Document.Body.Elements<Table>().Single();
+                Assert.AreEqual(1 + 3, table.Elements<TableRow>().Count());
+                foreach (UseCase useCase in project.AllUseCases)
+                {
+                    StringAssert.Contains(useCase.UseCaseName, table.InnerText);
+                }
             }
         }
 
