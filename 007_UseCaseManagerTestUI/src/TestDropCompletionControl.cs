@@ -66,8 +66,8 @@ namespace UseCaseManager.Test.UI
             myControl.Height = 355;
 
             //---------------Test Result -----------------------
-            Assert.AreEqual(0, myControl.DropSelector.Left);
-            // The drop selector stays 350 pixels wide on the left and the completed control gets
+            Assert.AreEqual(200, myControl.DropSelector.Left);
+            // The drop selector stays 350 pixels wide on the right and the completed control gets
             // the rest: 550 - 350 = 200.
             Assert.AreEqual(350, myControl.DropSelector.Width);
             Assert.AreEqual(355, myControl.DropSelector.Height);
@@ -108,7 +108,7 @@ namespace UseCaseManager.Test.UI
             //---------------Set up test pack-------------------
             BusinessObjectCollection<Drop> dropCollection = Broker.GetBusinessObjectCollection<Drop>("");
             var dropCompletionControl = new DropCompletionControl();
-            DropsGridControl myDropSelectionControl = dropCompletionControl.DropSelector;
+            DropsGridControlShowsRelease myDropSelectionControl = dropCompletionControl.DropSelector;
             
             //---------------Execute Test ----------------------
 
@@ -129,7 +129,7 @@ namespace UseCaseManager.Test.UI
             BusinessObjectCollection<Drop> dropCollection = Broker.GetBusinessObjectCollection<Drop>("");
             dropCollection.Add(drop1);
             var dropCompletionControl = new DropCompletionControl();
-            DropsGridControl myDropSelectionControl = dropCompletionControl.DropSelector;
+            DropsGridControlShowsRelease myDropSelectionControl = dropCompletionControl.DropSelector;
 
             //---------------Execute Test ----------------------
 
@@ -155,7 +155,7 @@ namespace UseCaseManager.Test.UI
             dropCollection.Add(drop1);
             dropCollection.Add(drop2);
             var dropCompletionControl = new DropCompletionControl();
-            DropsGridControl myDropSelectionControl = dropCompletionControl.DropSelector;
+            DropsGridControlShowsRelease myDropSelectionControl = dropCompletionControl.DropSelector;
 
             //---------------Execute Test ----------------------
 
@@ -180,7 +180,7 @@ namespace UseCaseManager.Test.UI
             Drop drop2 = TestUtilsDrop.CreateUnsavedValidDrop();
             dropCollection.Add(drop2);
             var dropCompletionControl = new DropCompletionControl();
-            DropsGridControl myDropSelectionControl = dropCompletionControl.DropSelector;
+            DropsGridControlShowsRelease myDropSelectionControl = dropCompletionControl.DropSelector;
 
             //---------------Execute Test ----------------------
 

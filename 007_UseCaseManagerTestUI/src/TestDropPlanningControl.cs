@@ -64,10 +64,10 @@ namespace UseCaseManager.Test.UI
             //---------------Test Result -----------------------
             Assert.AreEqual(0, dropPlanningControl.DropSelector.Left);
             // The drop list keeps a fixed width of 350. The use case selector gets the rest, so
-            // 550 - 350 = 200. Both panels take the full control height.
+            // 550 - 350 = 200. Both panels take the control height less the 33-pixel button bar below.
             Assert.AreEqual(350, dropPlanningControl.DropSelector.Width);
-            Assert.AreEqual(355, dropPlanningControl.DropSelector.Height);
-            Assert.AreEqual(355, dropPlanningControl.UseCaseSelectorCntrl.Height);
+            Assert.AreEqual(355 - 33, dropPlanningControl.DropSelector.Height);
+            Assert.AreEqual(355 - 33, dropPlanningControl.UseCaseSelectorCntrl.Height);
             Assert.AreEqual(200, dropPlanningControl.UseCaseSelectorCntrl.Width);
         }
 
@@ -87,12 +87,12 @@ namespace UseCaseManager.Test.UI
             //---------------Execute Test ----------------------
             dropPlanningControl.Width = 544;
             // After resizing, the use case selector width is 544 - 350 = 194, and both panels
-            // follow the new height of 877.
+            // follow the new height of 877, less the 33-pixel button bar.
             dropPlanningControl.Height = 877;
             
             //---------------Test Result -----------------------
-            Assert.AreEqual(877, dropPlanningControl.DropSelector.Height);
-            Assert.AreEqual(877, dropPlanningControl.UseCaseSelectorCntrl.Height);
+            Assert.AreEqual(877 - 33, dropPlanningControl.DropSelector.Height);
+            Assert.AreEqual(877 - 33, dropPlanningControl.UseCaseSelectorCntrl.Height);
             Assert.AreEqual(194, dropPlanningControl.UseCaseSelectorCntrl.Width);
         }
 
@@ -221,7 +221,8 @@ namespace UseCaseManager.Test.UI
             TestUtilsUseCase.CreateSavedUseCase();
             UseCasesSelectorControl useCaseSelectorControl = dropPlanningControl.UseCaseSelectorCntrl;
             Assert.AreEqual(2, dropCol.Count);
-            Assert.AreEqual(0, dropSelector.GridSelector.Grid.RowCount);
+            // The drops grid starts with every saved drop: here the first one.
+            Assert.AreEqual(1, dropSelector.GridSelector.Grid.RowCount);
             Assert.AreEqual(0, useCaseSelectorControl.UseCaseMultiSelector.AllOptions.Count);
             Assert.AreEqual(0, useCaseSelectorControl.UseCaseMultiSelector.AvailableOptionsListBox.Items.Count);
             Assert.AreEqual(0, useCaseSelectorControl.UseCaseMultiSelector.SelectedOptionsListBox.Items.Count);

@@ -8,6 +8,7 @@ using Habanero.UI.Base;
 using Habanero.UI.Win;
 using Rhino.Mocks;
 using UseCaseManager.BO;
+using UseCaseManager.Logic;
 using UseCaseManager.Test.BO;
 using UseCaseManager.UI;
 
@@ -51,6 +52,7 @@ namespace UseCaseManager.Test.UI
             // Controls are created with the Windows Forms factory, so layout sizes are those of
             // real Windows controls.
             GlobalUIRegistry.ControlFactory = new ControlFactoryWin();
+            UseCaseManagerRegistry.CurrentProject = TestUtilsProject.CreateSavedProject();
         }
 
         [Test]

@@ -6,6 +6,7 @@ using Habanero.UI.Base;
 using Habanero.UI.Win;
 using NUnit.Framework;
 using UseCaseManager.BO;
+using UseCaseManager.Logic;
 using UseCaseManager.Test.BO;
 using UseCaseManager.UI;
 
@@ -38,6 +39,7 @@ namespace UseCaseManager.Test.UI
             BusinessObjectManager.Instance.ClearLoadedObjects();
             TestUtils.WaitForGC();
             GlobalUIRegistry.ControlFactory = new ControlFactoryWin();
+            UseCaseManagerRegistry.CurrentProject = TestUtilsProject.CreateSavedProject();
         }
 
         [Test]

@@ -63,7 +63,6 @@ namespace UseCaseManager.Test.UI
             Assert.IsNull(control.DropBeingAssigned);
             Assert.IsNotNull(control.UseCaseMultiSelector);
             Assert.IsNotNull(control.SaveButton);
-            Assert.IsNotNull(control.ExportDropsButton);
             //---------------Tear Down -------------------------          
         }
         [Test]
@@ -83,7 +82,6 @@ namespace UseCaseManager.Test.UI
             Assert.IsNotNull(control.DropBeingAssigned);
             Assert.IsNotNull(control.UseCaseMultiSelector);
             Assert.IsNotNull(control.SaveButton);
-            Assert.IsNotNull(control.ExportDropsButton);
             //---------------Tear Down -------------------------          
         }
 

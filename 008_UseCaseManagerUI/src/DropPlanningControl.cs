@@ -10,7 +10,7 @@ namespace UseCaseManager.UI
 {
     /// <summary>
     /// Drops are listed on the left; picking one lets use cases be assigned to it in the centre,
-    /// and the bottom button exports the current project's drop plan.
+    /// and the bottom button exports the release's drop plan.
     /// </summary>
     public class DropPlanningControl : UserControlWin, IFormControl
     {
@@ -73,7 +73,7 @@ namespace UseCaseManager.UI
         private void ClickHandlerExportDrops(object sender, EventArgs e)
         {
             if (_dropCol != null)
-                CreateAndExportTable.ExportToCSV(UseCaseManagerRegistry.CurrentProject);
+                CreateAndExportTable.ExportToCSV(Release);
             else
             {
                 GlobalUIRegistry.ControlFactory.ShowMessageBox("You need to create Drops first.", "Export Drops",

@@ -80,13 +80,13 @@ namespace UseCaseManager.UI
             foreach (UseCase useCase in UseCaseMultiSelector.Model.Added)
             {
                 useCase.CompletedInDropID = DropCompletedIn.DropID;
+                useCase.Save();
             }
             foreach (UseCase useCase in UseCaseMultiSelector.Model.Removed)
             {
                 useCase.CompletedInDropID = null;
+                useCase.Save();
             }
-            // Saves the drop's use cases before the drop itself; use cases ticked that belong to
-            // another drop are not in this collection and rely on that order only if they are.
             DropCompletedIn.UseCases.SaveAll();
             DropCompletedIn.Save();
             GlobalUIRegistry.ControlFactory.ShowMessageBox("Selected Options marked as completed", "Marked as Completed", MessageBoxButtons.OK, MessageBoxIcon.None);
