@@ -7,6 +7,8 @@ using System.Linq;
 using System.Windows.Forms;
 using ZedGraph;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("UseCaseManager.Test.UI")]
+
 namespace System.Windows.Forms.DataVisualization.Charting
 {
     public class Chart : Control
