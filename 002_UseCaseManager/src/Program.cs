@@ -234,6 +234,7 @@ namespace UseCaseManager
             // empty store.
             _loadedDataStore = new DataStoreInMemory();
             BORegistry.DataAccessor = new DataAccessorInMemory(_loadedDataStore);
+            UseCaseManagerRegistry.CurrentProject = null;
             // This placeholder name is what makes the next Save go to Save As.
             _dataFileLocation = "NewProject.dat";
         }

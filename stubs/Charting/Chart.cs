@@ -95,9 +95,14 @@ namespace System.Windows.Forms.DataVisualization.Charting
             using (Graphics g = Graphics.FromImage(image))
             {
                 g.SmoothingMode = SmoothingMode.AntiAlias;
-                g.ScaleTransform(zoom, zoom);
-                GraphPane pane = new GraphPane(new RectangleF(0, 0, Width, Height), "", "", "");
+                // ZedGraph enlarges fonts and pens itself: under mono a ScaleTransform loses the horizontal grid lines.
+                GraphPane pane = new GraphPane(new RectangleF(0, 0, Width * zoom, Height * zoom), "", "", "");
                 Apply(pane, g);
+                pane.IsFontsScaled = true;
+                pane.IsPenWidthScaled = true;
+                pane.BaseDimension = 1;
+                pane.BaseDimension = pane.CalcScaleFactor() / zoom;
+                pane.AxisChange(g);
                 pane.Draw(g);
             }
             return image;

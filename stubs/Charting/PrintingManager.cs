@@ -24,9 +24,26 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         public void PrintPreview()
         {
-            using (PrintPreviewDialog preview = new PrintPreviewDialog { Document = PrintDocument })
+            PageSettings settings = PrintDocument.DefaultPageSettings;
+            PaperSize paper = settings.PaperSize;
+            bool landscape = settings.Landscape;
+            // Mono's preview keeps the sheet upright for a landscape page, so it is shown the paper turned instead.
+            if (landscape)
             {
-                preview.ShowDialog();
+                settings.Landscape = false;
+                settings.PaperSize = new PaperSize(paper.PaperName, paper.Height, paper.Width);
+            }
+            try
+            {
+                using (PrintPreviewDialog preview = new PrintPreviewDialog { Document = PrintDocument })
+                {
+                    preview.ShowDialog();
+                }
+            }
+            finally
+            {
+                settings.Landscape = landscape;
+                settings.PaperSize = paper;
             }
         }
 
@@ -48,13 +65,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
         private void PrintPage(object sender, PrintPageEventArgs e)
         {
             RectangleF page = e.MarginBounds;
-            RectangleF sheet = e.Graphics.VisibleClipBounds;
-            // Mono's preview draws a landscape page on an upright sheet: the page is turned onto it.
-            if (sheet.Width > 0 && sheet.Width < sheet.Height != page.Width < page.Height)
-            {
-                e.Graphics.TranslateTransform(0, sheet.Height);
-                e.Graphics.RotateTransform(-90);
-            }
             float scale = Math.Min(page.Width / _chart.Width, page.Height / _chart.Height);
             using (Image image = _chart.GetImage(2))
             {

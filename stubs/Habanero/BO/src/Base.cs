@@ -32,6 +32,12 @@ namespace Habanero.Base
         void SaveAll();
     }
 
+    /// <summary>Raised when objects are added to or removed from a collection, so grids showing it follow.</summary>
+    internal interface ICollectionChanged
+    {
+        event EventHandler Changed;
+    }
+
     public interface IExceptionNotifier
     {
         void Notify(Exception ex, string furtherMessage, string title);

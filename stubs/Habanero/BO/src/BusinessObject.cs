@@ -124,6 +124,9 @@ namespace Habanero.BO
         private readonly BOStatus _status;
         private readonly RelationshipCol _relationships;
 
+        /// <summary>Raised after any object is saved, so grids can show values computed from it.</summary>
+        internal static event EventHandler Saved;
+
         public BusinessObject() : this((ClassDef)null)
         {
         }
@@ -253,6 +256,7 @@ namespace Habanero.BO
                 BusinessObjectManager.Instance.Add(this);
             }
             _relationships.SaveChildren();
+            if (Saved != null) Saved(this, EventArgs.Empty);
         }
 
         /// <summary>Fills a freshly constructed instance with values read from the store.</summary>

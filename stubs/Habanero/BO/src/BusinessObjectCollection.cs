@@ -12,7 +12,7 @@ namespace Habanero.BO
     /// A list of business objects. When it belongs to a multiple relationship, Add and Remove set and
     /// clear the child's foreign key, and the owner's Save saves its new, changed and removed children.
     /// </summary>
-    public class BusinessObjectCollection<T> : List<T>, IBusinessObjectCollection, IRelatedCollection
+    public class BusinessObjectCollection<T> : List<T>, IBusinessObjectCollection, IRelatedCollection, ICollectionChanged
         where T : BusinessObject, new()
     {
         private readonly BusinessObject _owner;
@@ -31,6 +31,13 @@ namespace Habanero.BO
 
         public event EventHandler<BOEventArgs<T>> BusinessObjectAdded;
         public event EventHandler<BOEventArgs<T>> BusinessObjectRemoved;
+        private event EventHandler Changed;
+
+        event EventHandler ICollectionChanged.Changed
+        {
+            add { Changed += value; }
+            remove { Changed -= value; }
+        }
 
         ClassDef IBusinessObjectCollection.ClassDef
         {
@@ -52,6 +59,7 @@ namespace Habanero.BO
             }
             base.Add(bo);
             if (BusinessObjectAdded != null) BusinessObjectAdded(this, new BOEventArgs<T>(bo));
+            if (Changed != null) Changed(this, EventArgs.Empty);
         }
 
         public void Add(BusinessObjectCollection<T> items)
@@ -71,6 +79,7 @@ namespace Habanero.BO
                 _removed.Add(bo);
             }
             if (BusinessObjectRemoved != null) BusinessObjectRemoved(this, new BOEventArgs<T>(bo));
+            if (Changed != null) Changed(this, EventArgs.Empty);
             return true;
         }
 

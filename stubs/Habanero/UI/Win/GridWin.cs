@@ -27,6 +27,7 @@ namespace Habanero.UI.Win
         private IBusinessObjectCollection _collection;
         private IBusinessObject _selected;
         private bool _updating;
+        private bool _ownChange;
 
         public event EventHandler BusinessObjectSelected;
 
@@ -51,12 +52,15 @@ namespace Habanero.UI.Win
             CellValueChanged += (sender, e) => StoreRow(e.RowIndex);
             CellEndEdit += (sender, e) => StoreRow(e.RowIndex);
             RowValidated += (sender, e) => StoreRow(e.RowIndex);
+            // The row edited last stops being the new row only once the next new row is added.
+            UserAddedRow += (sender, e) => StoreRow(e.Row.Index - 1);
             CurrentCellDirtyStateChanged += (sender, e) =>
             {
                 if (CurrentCell is DataGridViewCheckBoxCell || CurrentCell is DataGridViewComboBoxCell) CommitEdit(DataGridViewDataErrorContexts.Commit);
             };
             UserDeletingRow += (sender, e) => DeleteRowObject(e.Row.Tag as BusinessObject);
             DataError += (sender, e) => e.ThrowException = false;
+            BusinessObject.Saved += OnSaved;
         }
 
         internal void Initialise(ClassDef classDef, string uiDefName)
@@ -89,13 +93,61 @@ namespace Habanero.UI.Win
             get { return _collection; }
             set
             {
+                Follow(false);
                 _collection = value;
+                Follow(true);
                 _added.Clear();
                 _deleted.Clear();
                 Reload();
                 DataGridViewRow first = Rows.Cast<DataGridViewRow>().FirstOrDefault(row => row.Tag != null);
                 Select(first == null ? null : (IBusinessObject) first.Tag, true);
             }
+        }
+
+        /// <summary>Objects added to or removed from the collection elsewhere show at once.</summary>
+        private void Follow(bool follow)
+        {
+            ICollectionChanged collection = _collection as ICollectionChanged;
+            if (collection == null) return;
+            collection.Changed -= OnCollectionChanged;
+            if (follow) collection.Changed += OnCollectionChanged;
+        }
+
+        private void OnCollectionChanged(object sender, EventArgs e)
+        {
+            if (!_ownChange && !IsDisposed) ReloadKeepingSelection();
+        }
+
+        /// <summary>Shown values are read again, as a saved object may change values computed from it.</summary>
+        private void OnSaved(object sender, EventArgs e)
+        {
+            if (_updating || IsDisposed || IsCurrentCellInEditMode) return;
+            _updating = true;
+            try
+            {
+                foreach (DataGridViewRow row in Rows)
+                {
+                    if (row.Tag != null) FillRow(row);
+                }
+            }
+            catch (Exception)
+            {
+                // The save itself must not fail for a grid: values that cannot be read now keep their old text.
+            }
+            finally
+            {
+                _updating = false;
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                Follow(false);
+                BusinessObject.Saved -= OnSaved;
+            }
+            base.Dispose(disposing);
         }
 
         public IBusinessObject SelectedBusinessObject
@@ -196,7 +248,9 @@ namespace Habanero.UI.Win
             {
                 if (bo == null)
                 {
+                    _ownChange = true;
                     bo = (BusinessObject) _collection.CreateBusinessObject();
+                    _ownChange = false;
                     row.Tag = bo;
                     _added.Add(bo);
                 }
@@ -222,7 +276,9 @@ namespace Habanero.UI.Win
             if (bo == null) return;
             if (_added.Remove(bo))
             {
+                _ownChange = true;
                 _collection.Remove(bo);
+                _ownChange = false;
                 return;
             }
             bo.MarkForDelete();
@@ -231,6 +287,7 @@ namespace Habanero.UI.Win
 
         internal void SaveAll()
         {
+            EndEdit();
             foreach (BusinessObject bo in _deleted.ToList())
             {
                 bo.Save();
