@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Windows.Forms;
 using Habanero.Base;
 using Habanero.BO;
@@ -271,6 +273,29 @@ namespace UseCaseManager.Test.UI
             Assert.AreEqual(1, useCaseSelectorControl.UseCaseMultiSelector.AllOptions.Count);
             Assert.AreEqual(1, useCaseSelectorControl.UseCaseMultiSelector.AvailableOptionsListBox.Items.Count);
             Assert.AreEqual(0, useCaseSelectorControl.UseCaseMultiSelector.SelectedOptionsListBox.Items.Count);
+        }
+
+        [Test]
+        public void Test_ExportDrops_WritesTheReleasesDrops()
+        {
+            //---------------Set up test pack-------------------
+            Release release = TestUtilsRelease.CreateSavedRelease(DateTime.Today, DateTime.Today.AddDays(13));
+            release.CreateDrops();
+            DropPlanningControl dropPlanningControl = new DropPlanningControl {Release = release, DropCol = release.Drops};
+            File.Delete("Drops.csv");
+            //---------------Execute Test ----------------------
+            try
+            {
+                dropPlanningControl.ExportDropsButton.PerformClick();
+            }
+            catch (Exception)
+            {
+                // Mono cannot open the written file with a desktop program; the file is written first.
+            }
+            //---------------Test Result -----------------------
+            string[] lines = File.ReadAllLines("Drops.csv");
+            Assert.AreEqual(1 + release.Drops.Count, lines.Length);
+            StringAssert.Contains("Week 2", lines[2]);
         }
     }
 }

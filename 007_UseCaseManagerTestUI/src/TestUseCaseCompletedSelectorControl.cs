@@ -400,6 +400,29 @@ namespace UseCaseManager.Test.UI
                                                     , MessageBoxButtons.OK, MessageBoxIcon.None));
         }
 
+        [Test]
+        public void Test_Save_UseCaseFromPreviousDrop_IsPersisted()
+        {
+            //---------------Set up test pack-------------------
+            Drop drop1 = TestUtilsDrop.CreateUnsavedDrop_WUseCases(1);
+            drop1.EndDate = DateTime.Now.AddDays(1);
+            drop1.Save();
+            Drop drop2 = TestUtilsDrop.CreateUnsavedDrop_WUseCases(1);
+            drop2.EndDate = DateTime.Now.AddDays(7);
+            drop2.Save();
+            UseCase earlierUseCase = drop1.UseCases[0];
+            var myControl = new UseCaseCompletedSelectorControl(drop2);
+            IMultiSelector<UseCase> myMultiselector = myControl.UseCaseMultiSelector;
+            GlobalUIRegistry.ControlFactory = new MockRepository().DynamicMock<IControlFactory>();
+            myMultiselector.AvailableOptionsListBox.SelectedIndex = myMultiselector.Model.AvailableOptions.IndexOf(earlierUseCase);
+            myMultiselector.GetButton(MultiSelectorButton.Select).PerformClick();
+            //---------------Execute Test ----------------------
+            myControl.SaveButton.PerformClick();
+            //---------------Test Result -----------------------
+            Assert.IsFalse(earlierUseCase.Status.IsDirty);
+            Assert.AreEqual(drop2.DropID, earlierUseCase.CompletedInDropID);
+        }
+
         //---------------Helper Methods-----------------------
 
         private static void AssertAllUseCasesHaveCompletedInDropIDSavedOrNull(Drop drop)
