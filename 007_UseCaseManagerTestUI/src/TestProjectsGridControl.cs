@@ -55,5 +55,31 @@ namespace UseCaseManager.Test.UI
             //---------------Test Result -----------------------
             Assert.IsNotNull(projectsGridControl);
         }
+        [Test]
+        public void Test_SetBaseline_WithPreviousBaseline_AsksBeforeOverwriting()
+        {
+            //---------------Set up test pack-------------------
+            Project project = TestUtilsProject.CreateSavedProject();
+            Release release = TestUtilsRelease.CreateUnsavedValidRelease();
+            release.ProjectID = project.ProjectID;
+            Drop drop = TestUtilsDrop.CreateUnsavedValidDrop(release);
+            release.Drops.Add(drop);
+            UseCase useCase = TestUtilsUseCase.CreateSavedUseCase(drop, 8);
+            release.Save();
+            useCase.PointsAssigned = 12;
+            useCase.Save();
+            ProjectsGridControl projectsGridControl = new ProjectsGridControl(GlobalUIRegistry.ControlFactory);
+            var mockRepository = new MockRepository();
+            var mockControlFactory = mockRepository.DynamicMock<IControlFactory>();
+            GlobalUIRegistry.ControlFactory = mockControlFactory;
+            mockRepository.ReplayAll();
+            //---------------Execute Test ----------------------
+            projectsGridControl.SetBaseline.PerformClick();
+            //---------------Test Result -----------------------
+            mockControlFactory.AssertWasCalled(factory => factory.ShowMessageBox("Overwrite previous baseline?", "Set Baseline",
+                Habanero.UI.Base.MessageBoxButtons.OKCancel, Habanero.UI.Base.MessageBoxIcon.None));
+            // The mock answers neither OK nor Cancel, so the previous baseline stays.
+            Assert.AreEqual(8, project.PointsBaseline);
+        }
     }
 }
