@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms.DataVisualization.Charting;
-using Habanero.BO;
-using Habanero.BO.ClassDefinition;
-using Habanero.BO.Loaders;
 using Habanero.UI.Base;
 using Habanero.UI.Win;
 using NUnit.Framework;
@@ -21,15 +18,13 @@ namespace UseCaseManager.Test.UI
         [TestFixtureSetUp]
         public void SetupTestFixture()
         {
-            ClassDef.ClassDefs.Clear();
-            ClassDef.LoadClassDefs(new XmlClassDefsLoader(BOBroker.GetClassDefsXml(), new DtdLoader()));
+            TestUtils.TestFixtureSetup();
         }
 
         [SetUp]
         public void TestSetup()
         {
-            BORegistry.DataAccessor = new DataAccessorInMemory();
-            BusinessObjectManager.Instance.ClearLoadedObjects();
+            TestUtils.TestSetup();
             GlobalUIRegistry.ControlFactory = new ControlFactoryWin();
         }
 

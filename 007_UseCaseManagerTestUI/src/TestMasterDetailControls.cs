@@ -1,7 +1,4 @@
 using System.Linq;
-using Habanero.BO;
-using Habanero.BO.ClassDefinition;
-using Habanero.BO.Loaders;
 using Habanero.UI.Base;
 using Habanero.UI.Win;
 using NUnit.Framework;
@@ -21,17 +18,13 @@ namespace UseCaseManager.Test.UI
         [TestFixtureSetUp]
         public void SetupTestFixture()
         {
-            ClassDef.ClassDefs.Clear();
-            ClassDef.LoadClassDefs(new XmlClassDefsLoader(BOBroker.GetClassDefsXml(), new DtdLoader()));
+            TestUtils.TestFixtureSetup();
         }
 
         [SetUp]
         public void TestSetup()
         {
-            BORegistry.DataAccessor = new DataAccessorInMemory();
-            TestUtils.ClearAllTables();
-            BusinessObjectManager.Instance.ClearLoadedObjects();
-            TestUtils.WaitForGC();
+            TestUtils.TestSetup();
             GlobalUIRegistry.ControlFactory = new ControlFactoryWin();
         }
 

@@ -67,9 +67,7 @@ namespace Habanero.BO
 
         internal void Delete(string className, Guid? key)
         {
-            Dictionary<Guid, Dictionary<string, object>> table = Table(className);
-            if (key == null || !table.ContainsKey(key.Value)) return;
-            _tables[className] = table.Where(r => r.Key != key.Value).ToDictionary(r => r.Key, r => r.Value);
+            if (key != null) Table(className).Remove(key.Value);
         }
     }
 

@@ -12,7 +12,7 @@ namespace Habanero.BO
     /// A list of business objects. When it belongs to a multiple relationship, Add and Remove set and
     /// clear the child's foreign key, and the owner's Save saves its new, changed and removed children.
     /// </summary>
-    public class BusinessObjectCollection<T> : List<T>, IBusinessObjectCollection, IRelatedCollection, ICollectionChanged
+    public class BusinessObjectCollection<T> : List<T>, IBusinessObjectCollection, ICollectionChanged
         where T : BusinessObject, new()
     {
         private readonly BusinessObject _owner;
@@ -133,11 +133,6 @@ namespace Habanero.BO
                 bo.Save();
             }
             _removed.Clear();
-        }
-
-        void IRelatedCollection.SaveChanges()
-        {
-            SaveAll();
         }
 
         public T CreateBusinessObject()

@@ -2,6 +2,7 @@
 using System;
 using System.Data;
 using System.Linq;
+using System.Reflection;
 using Habanero.Base;
 using Habanero.BO.ClassDefinition;
 
@@ -32,10 +33,12 @@ namespace Habanero.BO
             return table;
         }
 
-        private static object GetValue(BusinessObject bo, string propertyName)
+        /// <summary>A name in dashes ("-PointsAssigned-") is a .NET property read by reflection.</summary>
+        internal static object GetValue(BusinessObject bo, string propertyName)
         {
             if (!propertyName.StartsWith("-")) return bo.GetPropertyValue(propertyName);
-            return bo.GetType().GetProperty(propertyName.Trim('-')).GetValue(bo, null);
+            PropertyInfo property = bo.GetType().GetProperty(propertyName.Trim('-'));
+            return property == null ? null : property.GetValue(bo, null);
         }
     }
 }

@@ -7,16 +7,11 @@ using Habanero.BO.ClassDefinition;
 
 namespace Habanero.BO
 {
-    internal interface IRelatedCollection
-    {
-        void SaveChanges();
-    }
-
     /// <summary>The relationships of one business object; keeps one collection per multiple relationship.</summary>
     public class RelationshipCol
     {
         private readonly BusinessObject _owner;
-        private readonly Dictionary<string, IRelatedCollection> _collections = new Dictionary<string, IRelatedCollection>();
+        private readonly Dictionary<string, IBusinessObjectCollection> _collections = new Dictionary<string, IBusinessObjectCollection>();
 
         internal RelationshipCol(BusinessObject owner)
         {
@@ -50,7 +45,7 @@ namespace Habanero.BO
 
         public BusinessObjectCollection<T> GetRelatedCollection<T>(string relationshipName) where T : BusinessObject, new()
         {
-            IRelatedCollection collection;
+            IBusinessObjectCollection collection;
             if (!_collections.TryGetValue(relationshipName, out collection))
             {
                 collection = new BusinessObjectCollection<T>(_owner, GetDef(relationshipName));
@@ -63,9 +58,9 @@ namespace Habanero.BO
 
         internal void SaveChildren()
         {
-            foreach (IRelatedCollection collection in _collections.Values.ToList())
+            foreach (IBusinessObjectCollection collection in _collections.Values.ToList())
             {
-                collection.SaveChanges();
+                collection.SaveAll();
             }
         }
 

@@ -30,14 +30,6 @@ namespace Habanero.UI.Win
 
     internal static class BOValues
     {
-        /// <summary>A name in dashes ("-PointsAssigned-") is a .NET property read by reflection.</summary>
-        internal static object GetValue(BusinessObject bo, string propertyName)
-        {
-            if (!propertyName.StartsWith("-")) return bo.GetPropertyValue(propertyName);
-            PropertyInfo property = bo.GetType().GetProperty(propertyName.Trim('-'));
-            return property == null ? null : property.GetValue(bo, null);
-        }
-
         /// <summary>Turns text or a drop-down entry into a value of the property's type; blank is null.</summary>
         internal static object Convert(object value, Type type, List<LookupItem> lookup)
         {

@@ -199,7 +199,7 @@ namespace Habanero.UI.Win
             foreach (DataGridViewColumn column in Columns)
             {
                 ColumnInfo info = (ColumnInfo) column.Tag;
-                object value = BOValues.GetValue(bo, info.PropertyName);
+                object value = EditableDataSetProvider.GetValue(bo, info.PropertyName);
                 if (info.Lookup != null)
                 {
                     LookupItem item = BOValues.Find(info.Lookup, value);
