@@ -637,6 +637,24 @@ namespace UseCaseManager.Test.BO
         }
 
         [Test]
+        public void Test_AllUseCases_FollowsPackagesSavedOutsideTheRelationship()
+        {
+            Project project = TestUtilsProject.CreateSavedProject();
+            Assert.AreEqual(0, project.AllUseCases.Count);
+            Package package = TestUtilsPackage.CreateUnsavedValidPackage();
+            package.ProjectID = project.ProjectID;
+            UseCase useCase = TestUtilsUseCase.CreateUnsavedValidUseCase();
+            package.UseCases.Add(useCase);
+            package.Save();
+            Assert.AreEqual(new[] {useCase}, project.AllUseCases.ToArray());
+            useCase.MarkForDelete();
+            useCase.Save();
+            package.MarkForDelete();
+            package.Save();
+            Assert.AreEqual(0, project.AllUseCases.Count);
+        }
+
+        [Test]
         public void Test_PlotPoints_PastDrops_BurnDownToZero()
         {
             // Two past drops with one use case of 10 and 4 points each, completed in its drop.

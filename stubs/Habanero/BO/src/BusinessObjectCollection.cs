@@ -149,7 +149,8 @@ namespace Habanero.BO
 
         /// <summary>
         /// Brings a relationship collection up to date: keeps the members whose foreign key still points
-        /// at the owner and appends stored objects that now do.
+        /// at the owner and appends stored objects that now do, raising the events that Remove and Add
+        /// raise for each member it lets go and each it takes in.
         /// </summary>
         internal void Refresh()
         {
@@ -162,8 +163,18 @@ namespace Habanero.BO
             }
             _removed.RemoveAll(current.Contains);
             if (current.Count == Count && current.SequenceEqual(this)) return;
+            List<T> letGo = this.Where(bo => !current.Contains(bo)).ToList();
+            List<T> takenIn = current.Where(bo => !Contains(bo)).ToList();
             Clear();
             AddRange(current);
+            foreach (T bo in letGo)
+            {
+                if (BusinessObjectRemoved != null) BusinessObjectRemoved(this, new BOEventArgs<T>(bo));
+            }
+            foreach (T bo in takenIn)
+            {
+                if (BusinessObjectAdded != null) BusinessObjectAdded(this, new BOEventArgs<T>(bo));
+            }
         }
     }
 }
