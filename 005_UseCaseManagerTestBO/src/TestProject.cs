@@ -655,6 +655,18 @@ namespace UseCaseManager.Test.BO
         }
 
         [Test]
+        public void Test_Save_DropsANewReleaseRemovedFromReleases()
+        {
+            Project project = TestUtilsProject.CreateSavedProject();
+            Release release = project.Releases.CreateBusinessObject();
+            project.Releases.Remove(release);
+            project.Save();
+            BusinessObjectCollection<Release> col = new BusinessObjectCollection<Release>();
+            col.LoadAll();
+            Assert.AreEqual(0, col.Count);
+        }
+
+        [Test]
         public void Test_PlotPoints_PastDrops_BurnDownToZero()
         {
             // Two past drops with one use case of 10 and 4 points each, completed in its drop.

@@ -11,6 +11,7 @@ namespace Habanero.BO
     /// <summary>
     /// A list of business objects. When it belongs to a multiple relationship, Add and Remove set and
     /// clear the child's foreign key, and the owner's Save saves its new, changed and removed children.
+    /// A child removed before it was ever saved is dropped.
     /// </summary>
     public class BusinessObjectCollection<T> : List<T>, IBusinessObjectCollection, ICollectionChanged
         where T : BusinessObject, new()
@@ -76,7 +77,7 @@ namespace Habanero.BO
             if (_relationshipDef != null)
             {
                 bo.SetPropertyValue(_relationshipDef.RelatedPropertyName, null);
-                _removed.Add(bo);
+                if (!bo.InternalStatus.IsNew) _removed.Add(bo);
             }
             if (BusinessObjectRemoved != null) BusinessObjectRemoved(this, new BOEventArgs<T>(bo));
             if (Changed != null) Changed(this, EventArgs.Empty);
