@@ -20,10 +20,11 @@ namespace UseCaseManager.BO
 
             // Returns null when the resource name is wrong, and then the reader constructor
             // throws.
-            Stream stream = assembly.GetManifestResourceStream("UseCaseManager.BO.ClassDefs.xml");
-            StreamReader streamReader = new StreamReader(stream);
-
-            return streamReader.ReadToEnd();
+            using (Stream stream = assembly.GetManifestResourceStream("UseCaseManager.BO.ClassDefs.xml"))
+            using (StreamReader streamReader = new StreamReader(stream))
+            {
+                return streamReader.ReadToEnd();
+            }
         }
     }
 }

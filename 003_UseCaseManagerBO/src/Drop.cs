@@ -156,10 +156,10 @@ namespace UseCaseManager.BO
                 useCases.LoadAll();
                 foreach (UseCase useCase in useCases)
                     {
-                        // Only points for use cases completed in this drop are summed; .Value
-                        // throws if a matching use case has no PointsAssigned.
+                        // Only points for use cases completed in this drop are summed; a use case
+                        // with no PointsAssigned counts as 0.
                         if(useCase.CompletedInDropID == DropID)
-                        total += useCase.PointsAssigned.Value;
+                        total += (useCase.PointsAssigned==null)?0:useCase.PointsAssigned.Value;
                     }
                
                 return total;

@@ -94,10 +94,10 @@ namespace UseCaseManager.BO
                 int totalBaselinePointsForPackage=0;
                 UseCases.ForEach(useCase =>
                                      {
-                                         // Unlike Drop.PointsBaseline, a null baseline is not
-                                         // treated as 0 here: .Value throws if any use case was
-                                         // never allocated to a drop when the baseline was set.
-                                         totalBaselinePointsForPackage += useCase.PointsBaseline.Value;
+                                         // As in Drop.PointsBaseline, a null baseline (a use case
+                                         // never allocated to a drop when the baseline was set)
+                                         // counts as 0.
+                                         totalBaselinePointsForPackage += (useCase.PointsBaseline == null) ? 0 : useCase.PointsBaseline.Value;
 
                                      });
                 return totalBaselinePointsForPackage;

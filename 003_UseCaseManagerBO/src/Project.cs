@@ -191,18 +191,26 @@ namespace UseCaseManager.BO
         private void RegisterForUseCasesEvents(Package package)
         {
             BusinessObjectCollection<UseCase> useCases = package.UseCases;
-            // The lambdas use _useCases, so they must not fire before the cache has been built.
-            useCases.BusinessObjectAdded += (sender, e) => _useCases.Add(e.BusinessObject);
-            useCases.BusinessObjectRemoved += (sender, e) => _useCases.Remove(e.BusinessObject);
+            // The handlers use _useCases, so they must not fire before the cache has been built.
+            useCases.BusinessObjectAdded += UseCases_OnBusinessObjectAdded;
+            useCases.BusinessObjectRemoved += UseCases_OnBusinessObjectRemoved;
         }
 
         private void UnRegisterForUseCasesEvents(Package package)
         {
             BusinessObjectCollection<UseCase> useCases = package.UseCases;
-            // A new lambda instance is not the one that was subscribed, so these removals leave
-            // the earlier handlers attached.
-            useCases.BusinessObjectAdded -= (sender, e) => _useCases.Add(e.BusinessObject);
-            useCases.BusinessObjectRemoved -= (sender, e) => _useCases.Remove(e.BusinessObject);
+            useCases.BusinessObjectAdded -= UseCases_OnBusinessObjectAdded;
+            useCases.BusinessObjectRemoved -= UseCases_OnBusinessObjectRemoved;
+        }
+
+        private void UseCases_OnBusinessObjectAdded(object sender, BOEventArgs<UseCase> e)
+        {
+            _useCases.Add(e.BusinessObject);
+        }
+
+        private void UseCases_OnBusinessObjectRemoved(object sender, BOEventArgs<UseCase> e)
+        {
+            _useCases.Remove(e.BusinessObject);
         }
 
         private void Packages_OnBusinessObjectAdded(object sender, BOEventArgs<Package> e)
@@ -244,7 +252,8 @@ namespace UseCaseManager.BO
             List<DataItem> data = new List<DataItem>();
 
             int points = PointsAssigned;
-            // Throws if the project has no drops.
+            // A project with no drops yet gives an empty series.
+            if (drops.Count == 0) return data;
             data.Add(new DataItem((drops[0].StartDate.Value), points));
             foreach (Drop drop in drops)
             {
@@ -262,6 +271,7 @@ namespace UseCaseManager.BO
 
             // Same as PlotPointsAssigned, but uses the frozen baseline totals.
             int points = PointsBaseline;
+            if (drops.Count == 0) return data;
             data.Add(new DataItem((drops[0].StartDate.Value), points));
             foreach (Drop drop in drops)
             {
@@ -282,6 +292,7 @@ namespace UseCaseManager.BO
             List<DataItem> data = new List<DataItem>();
 
             int points = PointsAssigned;
+            if (drops.Count == 0) return data;
             data.Add(new DataItem((drops[0].StartDate.Value), points));
             // flatten the line for ie each consecutive drop is complete and has completed points == 0
             // a time line but no points for that time line
@@ -306,9 +317,9 @@ namespace UseCaseManager.BO
             // subtract from the remaining points all the pointsassigned for all drops that occur after APD
             foreach (Drop drop in drops)
             {
-                // A drop ending exactly today is counted in both loops: once for its completed
-                // points and once for its assigned points.
-                if (drop.EndDate >= DateTime.Today)
+                // A drop ending exactly today was counted in the loop above, by its completed
+                // points.
+                if (drop.EndDate > DateTime.Today)
                 {
                     points -= drop.PointsAssigned.Value;
                     drop.PlotPointsCompleted = points;
@@ -320,7 +331,8 @@ namespace UseCaseManager.BO
             else
             {
                 // add the lag dates and points if there are outstanding points
-                int averageWeeklyTask = PointsAssigned/drops.Count;
+                // At least 1, so fewer points than drops still give a whole-week forecast.
+                int averageWeeklyTask = Math.Max(1, PointsAssigned/drops.Count);
                 // Weeks needed to clear the remainder at that rate. Example: 30 left at 12 per
                 // week gives ceil(2.5) = 3. If points is negative, the loop adds no weeks.
                 int forecast = (int)Math.Ceiling((points * 1.0) / averageWeeklyTask);

@@ -63,7 +63,8 @@ namespace UseCaseManager.Logic
 
         public static DataTable GetCompletionStatusTable(Release release)
         {
-            DataTable dtTemp = new DataTable();
+            // Starts with the grid's columns, so a release with no drops yet still has them.
+            DataTable dtTemp = new EditableDataSetProvider(new BusinessObjectCollection<UseCase>()).GetDataTable(ClassDefinition.ClassDef.Get<UseCase>().UIDefCol["CompletionStatus"].UIGrid);
             EditableDataSetProvider dataSetProvider;
             foreach (Drop drop in release.Drops)
             {
@@ -102,7 +103,6 @@ namespace UseCaseManager.Logic
         public static void UglyGetCompletionStatusTable(Release release)
         {
             // Writes CompletionStatus.csv directly instead of returning a table.
-            CSVFileWriter crw = new CSVFileWriter("CompletionStatus.csv");
             //Create the columns
             DataTable dt = new DataTable();
             // The first two headers are one and two spaces so the DataTable accepts them as
@@ -154,8 +154,16 @@ namespace UseCaseManager.Logic
                     dt.Rows.Add(row);
                 }
             }
-            crw.WriteFromDataTable(dt);
-            crw.Close();
+            // Opened once the table is built, and closed even when writing fails, so the file is not left locked.
+            CSVFileWriter crw = new CSVFileWriter("CompletionStatus.csv");
+            try
+            {
+                crw.WriteFromDataTable(dt);
+            }
+            finally
+            {
+                crw.Close();
+            }
             Process.Start("CompletionStatus.csv");
         }
 

@@ -37,15 +37,24 @@ namespace UseCaseManager.Logic
 
 
             // Writes to a file named BOs.xml.
-            StreamWriter textWriter = new StreamWriter("BOs.xml");
-            // Both serializers take the same overrides so element naming is applied to each
-            // collection type.
-            XmlSerializer serializer = new XmlSerializer(typeof(BusinessObjectCollection<Drop>), attrOverrides);
-            XmlSerializer serializerUC = new XmlSerializer(typeof(BusinessObjectCollection<UseCase>), attrOverrides);
-            // Drops are written first and use cases after them, through the one writer.
-            serializer.Serialize(textWriter, DBOCol);
-            serializerUC.Serialize(textWriter, UCBOCol);
-            textWriter.Close();
+            XmlWriter textWriter = XmlWriter.Create("BOs.xml", new XmlWriterSettings { Indent = true });
+            try
+            {
+                // Both serializers take the same overrides so element naming is applied to each
+                // collection type.
+                XmlSerializer serializer = new XmlSerializer(typeof(BusinessObjectCollection<Drop>), attrOverrides);
+                XmlSerializer serializerUC = new XmlSerializer(typeof(BusinessObjectCollection<UseCase>), attrOverrides);
+                // Drops are written first and use cases after them, through the one writer, inside
+                // one root element so the file is one XML document.
+                textWriter.WriteStartElement("BOs");
+                serializer.Serialize(textWriter, DBOCol);
+                serializerUC.Serialize(textWriter, UCBOCol);
+                textWriter.WriteEndElement();
+            }
+            finally
+            {
+                textWriter.Close();
+            }
         }
 
         /// <summary>

@@ -66,10 +66,10 @@ namespace UseCaseManager.Logic
 
                 template.Activate();
                 object bookmark = insertionPointBookmark;
-                // GoTo with only the name argument set jumps to the bookmark named by
-                // insertionPointBookmark, so the paste lands there rather than at the template's
-                // start.
-                application.Selection.GoTo(ref missing, ref missing, ref missing, ref bookmark);
+                object goToBookmark = WdGoToItem.wdGoToBookmark;
+                // GoTo a bookmark jumps to the one named by insertionPointBookmark, so the paste
+                // lands there rather than at the template's start.
+                application.Selection.GoTo(ref goToBookmark, ref missing, ref missing, ref bookmark);
                 application.Selection.Paste();
 
                 object newDoc = Path.Combine(System.Environment.CurrentDirectory, generatedDocName);

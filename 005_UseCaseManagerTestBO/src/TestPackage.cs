@@ -327,6 +327,14 @@ namespace UseCaseManager.Test.BO
         }
 
 		[Test]
+		public void Test_TotalBaselinePoints_UseCaseWithNoBaselineCountsAsZero()
+		{
+			Package package = TestUtilsPackage.CreateUnsavedValidPackage();
+			package.UseCases.Add(TestUtilsUseCase.CreateUnsavedValidUseCase());
+			Assert.AreEqual(0, package.TotalBaselinePoints);
+		}
+
+		[Test]
 		public void Test_ToString()
 		{
 			//---------------Set up test pack-------------------

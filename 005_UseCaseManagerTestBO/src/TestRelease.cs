@@ -155,7 +155,7 @@ namespace UseCaseManager.Test.BO
             // Both remaining values must start at 0 so that a non-zero value after the call can
             // only come from the assignment.
             Assert.AreEqual(0, drop1.CumulativePointsAssignedRemaining);
-            Assert.AreEqual(0, drop1.CumulativePointsAssignedRemaining);
+            Assert.AreEqual(0, drop2.CumulativePointsAssignedRemaining);
             Assert.AreEqual(2, release.Drops.Count);
             //count down the total releas point assigned by the current drop to get remaining
             //for next drop
@@ -241,7 +241,7 @@ namespace UseCaseManager.Test.BO
             Assert.AreNotEqual(0, drop1.PointsAssigned);
             Assert.AreNotEqual(0, drop2.PointsAssigned);
             Assert.AreEqual(0, drop1.CumulativePointsBaselineRemaining);
-            Assert.AreEqual(0, drop1.CumulativePointsBaselineRemaining);
+            Assert.AreEqual(0, drop2.CumulativePointsBaselineRemaining);
             Assert.AreEqual(2, release.Drops.Count);
             //count down the total releas point assigned by the current drop to get remaining
             //for next drop
@@ -299,6 +299,16 @@ namespace UseCaseManager.Test.BO
             int value = drop1.PointsAssigned.Value;
             //---------------Test Result -----------------------
             Assert.AreEqual(pointsTotalExpected, value);
+        }
+
+        [Test]
+        public void Test_DropPointsCompleted_UseCaseWithNoPointsCountsAsZero()
+        {
+            Drop drop = TestUtilsDrop.CreateSavedDrop();
+            UseCase useCase = TestUtilsUseCase.CreateSavedUseCase(drop, null);
+            useCase.CompletedInDropID = drop.DropID;
+            useCase.Save();
+            Assert.AreEqual(0, drop.PointsCompleted);
         }
 
         [Test]

@@ -80,8 +80,9 @@ namespace UseCaseManager.Test.BO
             var businessObject = TestUtilsUseCaseStep.CreateSavedUseCaseStep();
         
                 
-            // The object is still in the object manager here, so this may return the same instance
-            // rather than one rebuilt from the store.
+            // Cleared first, so the step is rebuilt from the store rather than the cached instance
+            // returned.
+            BusinessObjectManager.Instance.ClearLoadedObjects();
             UseCaseStep loadedClassA = Broker.GetBusinessObject<UseCaseStep>(businessObject.ID);
             Assert.AreEqual(businessObject.UseCaseStepID, loadedClassA.UseCaseStepID);
             Assert.AreEqual(businessObject.UseCaseID, loadedClassA.UseCaseID);

@@ -114,12 +114,8 @@ namespace UseCaseManager.Test.BO
 			Drop drop = CreateSavedDrop();
 			for (int i = 0; i < numberOfUseCases; i++)
 			{
-				int pointsAssigned = TestUtils.GetRandomInt(0, 50);
-				// Use cases are saved with null points. expectedTotalPoints stays 0, while
-				// expectedBaselineTotalPoints adds the drawn numbers even though no use case
-				// receives them.
+				// Use cases are saved with null points, so both expected totals stay 0.
 				TestUtilsUseCase.CreateSavedUseCase(drop, null);
-				expectedBaselineTotalPoints = expectedBaselineTotalPoints + pointsAssigned;
 			}
 
 			return drop;

@@ -123,6 +123,14 @@ namespace UseCaseManager.Test.Logic
             Assert.AreEqual("PointsAssigned", table.Columns[1].ColumnName);
         }
 
+        [Test]
+        public void Test_GetCompletionStatusTable_ReleaseWithNoDrops()
+        {
+            DataTable table = CreateAndExportTable.GetCompletionStatusTable(TestUtilsRelease.CreateSavedRelease());
+
+            Assert.AreEqual(new[] {"UseCaseName", "PointsAssigned"}, table.Columns.Cast<DataColumn>().Select(column => column.ColumnName).ToArray());
+        }
+
         #endregion
     }
 }

@@ -1,3 +1,4 @@
+using System.Xml;
 using Habanero.BO;
 using NUnit.Framework;
 using UseCaseManager.BO;
@@ -50,6 +51,18 @@ namespace UseCaseManager.Test.Logic
             // No assertion follows, so this test passes as long as building the XML does not throw
             // for a project with one package, use case and step.
             CreateXml.ProjectUseCases(project);
+        }
+
+        [Test]
+        public void Test_WritingFile_WritesOneXmlDocument()
+        {
+            UseCase useCase = TestUtilsUseCase.CreateSavedUseCase(TestUtilsDrop.CreateSavedDrop());
+
+            CreateXml.WritingFile();
+
+            XmlDocument document = new XmlDocument();
+            document.Load("BOs.xml");
+            StringAssert.Contains(useCase.UseCaseName, document.InnerXml);
         }
     }
 }

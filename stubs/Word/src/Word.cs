@@ -6,6 +6,11 @@ using System.IO;
 
 namespace Microsoft.Office.Interop.Word
 {
+    public enum WdGoToItem
+    {
+        wdGoToBookmark = -1
+    }
+
     public interface _Application
     {
         bool Visible { get; set; }
@@ -120,9 +125,15 @@ namespace Microsoft.Office.Interop.Word
             _application.Clipboard = Document.Text.Substring(Document.SelectionStart, Document.SelectionEnd - Document.SelectionStart);
         }
 
-        /// <summary>Selects the marker of the bookmark given by name.</summary>
+        /// <summary>Selects the marker of the bookmark given by name; any other kind of item (Word's default is a page)
+        /// goes to the start of the text, its one page.</summary>
         public void GoTo(ref object what, ref object which, ref object count, ref object name)
         {
+            if (!WdGoToItem.wdGoToBookmark.Equals(what))
+            {
+                Document.SelectionStart = Document.SelectionEnd = 0;
+                return;
+            }
             string marker = "[bookmark:" + name + "]";
             int index = Document.Text.IndexOf(marker, StringComparison.Ordinal);
             if (index < 0)
