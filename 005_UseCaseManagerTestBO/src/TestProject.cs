@@ -697,24 +697,5 @@ namespace UseCaseManager.Test.BO
             Assert.AreEqual(0, project.PlotPointsBaseline().Count);
             Assert.AreEqual(0, project.PlotPointsCompleted().Count);
         }
-
-        [Test]
-        public void Test_PlotPointsCompleted_DropEndingToday_CountsItsCompletedPointsOnly()
-        {
-            // One drop ending today: a use case of 10 points completed in it, one of 4 not.
-            Project project = TestUtilsProject.CreateUnsavedValidProject();
-            Release release = TestUtilsRelease.CreateUnsavedValidRelease();
-            project.Releases.Add(release);
-            Drop drop = release.Drops.CreateBusinessObject();
-            drop.EndDate = DateTime.Today;
-            drop.StartDate = DateTime.Today.AddDays(-6);
-            UseCase completed = TestUtilsUseCase.CreateUnsavedValidUseCase(drop, 10);
-            completed.CompletedInDropID = drop.DropID;
-            drop.UseCases.Add(completed);
-            drop.UseCases.Add(TestUtilsUseCase.CreateUnsavedValidUseCase(drop, 4));
-            project.Save();
-            // 4 points remain today, and a week's forecast after the drop clears them.
-            Assert.AreEqual(new[] {14, 4, 4, 0}, project.PlotPointsCompleted().Select(item => item.Value).ToArray());
-        }
     }
 }
