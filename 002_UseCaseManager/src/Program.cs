@@ -112,9 +112,10 @@ namespace UseCaseManager
                                                     "Save Changes", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
             if (dr == DialogResult.Yes)
             {
-                // SaveFile may open a Save As dialog; if the user cancels that dialog, the form
-                // still closes.
+                // SaveFile may open a Save As dialog; if the user cancels that dialog, the file
+                // is still unsaved and the form stays open.
                 SaveFile();
+                e.Cancel = _dataFileLocation == "NewProject.dat";
             }
             else if (dr == DialogResult.Cancel)
             {
@@ -195,7 +196,7 @@ namespace UseCaseManager
         /// <summary>
         /// Loads the project from the current .dat data file.
         /// </summary>
-        private static void LoadProject()
+        private static bool LoadProject()
         {
             try
             {
@@ -213,15 +214,17 @@ namespace UseCaseManager
                 // notifier and is not loaded.
                 if(projectList.Count > 1)
                     throw new HabaneroDeveloperException("This application does not support more than one project loaded at a time.", "");
-                // When the file holds no projects, a new one is added to the list, but
-                // CurrentProject is not set.
+                // When the file holds no projects, a new one is added to the list and becomes
+                // the current project.
                 if (projectList.Count == 0) projectList.Add(new BO.Project());
-                else UseCaseManagerRegistry.CurrentProject = projectList[0];
+                UseCaseManagerRegistry.CurrentProject = projectList[0];
+                return true;
             }
             catch (Exception ex)
             {
                 GlobalRegistry.UIExceptionNotifier.Notify(ex, "An error occurred when trying to load the Project.",
                                                       "Application Error");
+                return false;
             }
         }
         /// <summary>
@@ -306,9 +309,18 @@ namespace UseCaseManager
             {
                 // The old store is discarded before loading, so data from the previous file does
                 // not mix with the new one.
+                DataStoreInMemory previousDataStore = _loadedDataStore;
+                string previousDataFileLocation = _dataFileLocation;
                 _loadedDataStore = new DataStoreInMemory();
                 _dataFileLocation = fileDialog.FileName;
-                LoadProject();
+                if (!LoadProject())
+                {
+                    // A file that cannot be loaded leaves the previous one open, so the next Save
+                    // does not write an empty store over the file that failed.
+                    _loadedDataStore = previousDataStore;
+                    _dataFileLocation = previousDataFileLocation;
+                    BORegistry.DataAccessor = new DataAccessorInMemory(_loadedDataStore);
+                }
             }
           
         }

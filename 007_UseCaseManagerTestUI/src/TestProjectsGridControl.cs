@@ -8,6 +8,7 @@ using Habanero.UI.Base;
 using Habanero.UI.Win;
 using Rhino.Mocks;
 using UseCaseManager.BO;
+using UseCaseManager.Logic;
 using UseCaseManager.Test.BO;
 using UseCaseManager.UI;
 
@@ -80,6 +81,29 @@ namespace UseCaseManager.Test.UI
                 Habanero.UI.Base.MessageBoxButtons.OKCancel, Habanero.UI.Base.MessageBoxIcon.None));
             // The mock answers neither OK nor Cancel, so the previous baseline stays.
             Assert.AreEqual(8, project.PointsBaseline);
+        }
+
+        [Test]
+        public void Test_SelectingAProject_MakesItTheCurrentProject()
+        {
+            TestUtilsProject.CreateSavedProject();
+            Project second = TestUtilsProject.CreateSavedProject();
+            ProjectsGridControl projectsGridControl = new ProjectsGridControl(GlobalUIRegistry.ControlFactory);
+            Assert.AreNotSame(second, UseCaseManagerRegistry.CurrentProject);
+            //---------------Execute Test ----------------------
+            projectsGridControl.projectGridControl.SelectedBusinessObject = second;
+            //---------------Test Result -----------------------
+            Assert.AreSame(second, UseCaseManagerRegistry.CurrentProject);
+        }
+
+        [Test]
+        public void Test_SetBaselineAndGenerateDocument_NoProjectSelected_DoNothing()
+        {
+            ProjectsGridControl projectsGridControl = new ProjectsGridControl(GlobalUIRegistry.ControlFactory);
+            Assert.IsNull(projectsGridControl.projectGridControl.SelectedBusinessObject);
+            // A failing click would reach the test's rethrowing exception notifier.
+            projectsGridControl.SetBaseline.PerformClick();
+            projectsGridControl.GenerateProjectDocument.PerformClick();
         }
     }
 }

@@ -149,7 +149,7 @@ namespace UseCaseManager.Test.UI
         public void Test_CreateUseCaseCompletedSelectorControl_BorderLayoutManagerSetup_WithNoDrop()
         {
             //---------------Set up test pack-------------------
-            UseCasesSelectorControl myControl = new UseCasesSelectorControl();
+            UseCaseCompletedSelectorControl myControl = new UseCaseCompletedSelectorControl();
 
             //---------------Execute Test ----------------------
             myControl.Width = 223;
@@ -296,6 +296,14 @@ namespace UseCaseManager.Test.UI
 
 
     
+        [Test]
+        public void Test_Save_NoDrop_DoesNothing()
+        {
+            var myControl = new UseCaseCompletedSelectorControl();
+            // A failing click would reach the test's rethrowing exception notifier.
+            myControl.SaveButton.PerformClick();
+        }
+
         [Test]
         public void Test_SetDropToNull()
         {

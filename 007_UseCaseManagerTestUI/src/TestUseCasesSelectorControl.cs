@@ -324,6 +324,14 @@ namespace UseCaseManager.Test.UI
         }
 
         [Test]
+        public void Test_Save_NoDrop_DoesNothing()
+        {
+            var myControl = new UseCasesSelectorControl();
+            // A failing click would reach the test's rethrowing exception notifier.
+            myControl.SaveButton.PerformClick();
+        }
+
+        [Test]
         public void Test_SetDropToNull()
         {
             //---------------Set up test pack-------------------

@@ -52,8 +52,10 @@ namespace UseCaseManager.UI
                                       {
                                           // Printing uses a black and white copy so the on-screen
                                           // colours are left unchanged.
-                                          Chart printableChart = PrintChart();
-                                          printableChart.Printing.PrintPreview();
+                                          using (Chart printableChart = PrintChart())
+                                          {
+                                              printableChart.Printing.PrintPreview();
+                                          }
                                       };
         }
 
@@ -67,9 +69,11 @@ namespace UseCaseManager.UI
             Print.Text = "Print";
             Print.Click += delegate
                                {
-                                   Chart printableChart = PrintChart();
-                                   // True shows the print dialog before printing.
-                                   printableChart.Printing.Print(true);
+                                   using (Chart printableChart = PrintChart())
+                                   {
+                                       // True shows the print dialog before printing.
+                                       printableChart.Printing.Print(true);
+                                   }
                                };
         }
         /// <summary>

@@ -33,9 +33,13 @@ namespace UseCaseManager.UI
                                                                    try
                                                                    {
                                                                        Project project = projectsGridControl.Grid.SelectedBusinessObject as Project;
-                                                                       // A selection change can leave no project, so the
-                                                                       // package grid keeps its last contents.
-                                                                       if (project == null) return;
+                                                                       // A selection change can leave no project, and then
+                                                                       // the package grid is emptied.
+                                                                       if (project == null)
+                                                                       {
+                                                                           packagesGridControl.BusinessObjectCollection = new BusinessObjectCollection<Package>();
+                                                                           return;
+                                                                       }
                                                                        //Updates the packages which are related to the current project.
                                                                        packagesGridControl.BusinessObjectCollection = project.Packages;
                                                                    }

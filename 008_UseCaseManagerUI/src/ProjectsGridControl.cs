@@ -29,8 +29,14 @@ namespace UseCaseManager.UI
             BusinessObjectCollection<Project> proColl = Broker.GetBusinessObjectCollection<Project>("", "");
             projectGridControl.BusinessObjectCollection = proColl;
             // Other controls read the current project from the registry, so it is set from the
-            // grid's initial selection; it is null if nothing is selected.
+            // grid's initial selection (null if nothing is selected) and from each project selected
+            // after that.
             UseCaseManagerRegistry.CurrentProject = (Project) projectGridControl.SelectedBusinessObject;
+            projectGridControl.Grid.BusinessObjectSelected += delegate
+                {
+                    Project project = projectGridControl.SelectedBusinessObject as Project;
+                    if (project != null) UseCaseManagerRegistry.CurrentProject = project;
+                };
             projectGridControl.FilterControl.Visible = false;
 
             SetBaseline = projectGridControl.Buttons.AddButton("SetBaseline", "Set &Baseline",
@@ -48,8 +54,9 @@ namespace UseCaseManager.UI
 
         private void ClickHandlerSetBaseline(object sender, EventArgs e)
         {
-            // Both handlers use the selected row, so they fail when no project is selected.
+            // Both handlers use the selected row, so they do nothing when no project is selected.
             Project currentProject = (Project) projectGridControl.SelectedBusinessObject;
+            if (currentProject == null) return;
             // A zero baseline counts as unset and is overwritten without asking.
             if (currentProject.PointsBaseline == 0)
             {
@@ -68,16 +75,17 @@ namespace UseCaseManager.UI
         private static void SetBaselineAndNotify(Project project)
         {
             project.SetBaseline();
-            // The message appears before Save runs, so it shows even if the save then fails.
+            // The message appears once Save has run, so a failed save is not reported as set.
+            project.Save();
             GlobalUIRegistry.ControlFactory.ShowMessageBox("Baseline is now set.", "Set Baseline",
                                                                MessageBoxButtons.OK,
                                                                MessageBoxIcon.None);
-            project.Save();
         }
 
         private void ClickHandlerGenerateProjectDocument(object sender, EventArgs e)
         {
             Project currentProject = (Project)projectGridControl.SelectedBusinessObject;
+            if (currentProject == null) return;
             // These loops walk the packages, use cases and steps of the project but do nothing
             // with them.
             foreach (Package package in currentProject.Packages)

@@ -71,10 +71,11 @@ namespace UseCaseManager.UI
         }
 
         /// <summary>
-        /// Assumes DropCompletedIn is set; clicking with no drop chosen would dereference null.
+        /// Does nothing while no drop is chosen.
         /// </summary>
         private void ClickHandlerSave(object sender, EventArgs e)
         {
+            if (DropCompletedIn == null) return;
             // Model.Added and Model.Removed hold only changes since the options were last set, so
             // untouched use cases keep their CompletedInDropID.
             foreach (UseCase useCase in UseCaseMultiSelector.Model.Added)

@@ -65,10 +65,11 @@ namespace UseCaseManager.UI
         }
 
         /// <summary>
-        /// Assumes DropBeingAssigned is set; with no drop chosen this would throw.
+        /// Does nothing while no drop is chosen.
         /// </summary>
         private void ClickHandlerSave(object sender, EventArgs e)
         {
+            if (DropBeingAssigned == null) return;
             foreach (UseCase useCase in UseCaseMultiSelector.Model.Added)
             {
                 DropBeingAssigned.UseCases.Add(useCase);
