@@ -29,9 +29,9 @@ namespace UseCaseManager.Logic
 
         private static string CreateExportFile(DataTable dataTable, string name)
         {
-            CSVFileWriter crw = new CSVFileWriter(name);
-            crw.WriteFromDataTable(dataTable);
-            crw.Close();
+            CSVFileWriter csvFileWriter = new CSVFileWriter(name);
+            csvFileWriter.WriteFromDataTable(dataTable);
+            csvFileWriter.Close();
             // Returns the relative name it was given, which Process.Start then resolves against
             // the working directory.
             return name;
@@ -69,26 +69,26 @@ namespace UseCaseManager.Logic
             foreach (Drop drop in release.Drops)
             {
                 dataSetProvider = new EditableDataSetProvider(drop.UseCases);
-                DataTable columnOverhead = dataSetProvider.GetDataTable(ClassDefinition.ClassDef.Get<UseCase>().UIDefCol["CompletionStatus"].UIGrid);
+                DataTable dropUseCasesTable = dataSetProvider.GetDataTable(ClassDefinition.ClassDef.Get<UseCase>().UIDefCol["CompletionStatus"].UIGrid);
                 // Each drop's use-case rows are merged into one table, and a column named after
                 // the drop is added after the merge.
-                dtTemp.Merge(columnOverhead);
+                dtTemp.Merge(dropUseCasesTable);
                 dtTemp.Columns.Add(drop.Name);
             }
             dtTemp.Columns.Remove("HABANERO_OBJECTID");
             // Two leading slots precede one slot per drop, so drop values start at index 2; with 3
             // drops each array has 5 entries.
-            object[] totalPoints = new object[release.Drops.Count + 2];
             object[] endDates = new object[release.Drops.Count + 2];
+            object[] totalPoints = new object[release.Drops.Count + 2];
             int i = 2;
             foreach (Drop drop in release.Drops)
             {
-                totalPoints[i] = drop.EndDate;
-                endDates[i] = drop.PointsAssigned;
+                endDates[i] = drop.EndDate;
+                totalPoints[i] = drop.PointsAssigned;
                 i++;
             }
-            dtTemp.Rows.Add(totalPoints);
             dtTemp.Rows.Add(endDates);
+            dtTemp.Rows.Add(totalPoints);
             return dtTemp;
         }
 
@@ -114,21 +114,21 @@ namespace UseCaseManager.Logic
                 dt.Columns.Add(drop.Name);
             }
             //Add the first two rows
-            object[] totalPoints = new object[release.Drops.Count + 2];
             object[] endDates = new object[release.Drops.Count + 2];
-            totalPoints[0] = ("");
-            totalPoints[1] = ("Points");
-            endDates[0] = ("Total Points");
-            endDates[1] = ("");
+            object[] totalPoints = new object[release.Drops.Count + 2];
+            endDates[0] = ("");
+            endDates[1] = ("Points");
+            totalPoints[0] = ("Total Points");
+            totalPoints[1] = ("");
             int i = 2;
             foreach (Drop drop in release.Drops)
             {
-                totalPoints[i] = drop.EndDate;
-                endDates[i] = drop.PointsAssigned;
+                endDates[i] = drop.EndDate;
+                totalPoints[i] = drop.PointsAssigned;
                 i++;
             }
-            dt.Rows.Add(totalPoints);
             dt.Rows.Add(endDates);
+            dt.Rows.Add(totalPoints);
 
             //make each row
             foreach (Drop drop in release.Drops.Clone())
@@ -155,14 +155,14 @@ namespace UseCaseManager.Logic
                 }
             }
             // Opened once the table is built, and closed even when writing fails, so the file is not left locked.
-            CSVFileWriter crw = new CSVFileWriter("CompletionStatus.csv");
+            CSVFileWriter csvFileWriter = new CSVFileWriter("CompletionStatus.csv");
             try
             {
-                crw.WriteFromDataTable(dt);
+                csvFileWriter.WriteFromDataTable(dt);
             }
             finally
             {
-                crw.Close();
+                csvFileWriter.Close();
             }
             Process.Start("CompletionStatus.csv");
         }
@@ -174,11 +174,9 @@ namespace UseCaseManager.Logic
         public static void ExportDropsToWord(Project project)
         {
             DataTable dt = GetDataTable(project);
-            ExportToFormat format = ExportToFormat.MicrosoftWord;
-            string filepath = "UseCases.docx";
             // Writes UseCases.docx to the working directory from the project's use-case grid
             // table.
-            CollectionRenderProperties.ExportTo(dt, format, filepath);
+            CollectionRenderProperties.ExportTo(dt, ExportToFormat.MicrosoftWord, "UseCases.docx");
         }
 
     }

@@ -31,9 +31,9 @@ namespace UseCaseManager.Logic
 
             // Passes the XmlAttributeOverrides to the XmlSerializer 
             // constructor.
-            BusinessObjectCollection<Drop> DBOCol = Habanero.BO.Broker.GetBusinessObjectCollection<Drop>(string.Empty, string.Empty);
+            BusinessObjectCollection<Drop> drops = Habanero.BO.Broker.GetBusinessObjectCollection<Drop>(string.Empty, string.Empty);
             // Empty criteria and order strings load all records of each type with no filter.
-            BusinessObjectCollection<UseCase> UCBOCol = Habanero.BO.Broker.GetBusinessObjectCollection<UseCase>(string.Empty, string.Empty);
+            BusinessObjectCollection<UseCase> useCases = Habanero.BO.Broker.GetBusinessObjectCollection<UseCase>(string.Empty, string.Empty);
 
 
             // Writes to a file named BOs.xml.
@@ -47,8 +47,8 @@ namespace UseCaseManager.Logic
                 // Drops are written first and use cases after them, through the one writer, inside
                 // one root element so the file is one XML document.
                 textWriter.WriteStartElement("BOs");
-                serializer.Serialize(textWriter, DBOCol);
-                serializerUC.Serialize(textWriter, UCBOCol);
+                serializer.Serialize(textWriter, drops);
+                serializerUC.Serialize(textWriter, useCases);
                 textWriter.WriteEndElement();
             }
             finally
@@ -63,11 +63,11 @@ namespace UseCaseManager.Logic
         /// </summary>
         public static void ProjectUseCases(Project project)
         {
-            XmlWriterSettings readySettings = new XmlWriterSettings();
+            XmlWriterSettings settings = new XmlWriterSettings();
             // Puts each attribute on its own line so the name and trigger attributes stay
             // readable.
-            readySettings.NewLineOnAttributes = true;
-            XmlWriter writer = XmlWriter.Create("projectUseCases.xml", readySettings);
+            settings.NewLineOnAttributes = true;
+            XmlWriter writer = XmlWriter.Create("projectUseCases.xml", settings);
             writer.WriteStartDocument();
             writer.WriteStartElement("Project");
             writer.WriteAttributeString("Name", project.ProjectName);

@@ -507,35 +507,35 @@ namespace UseCaseManager.Test.BO
         [Test]
         public void Test_SetBaseline_UseCase_DoesNotBelongToDrop()
         {
-			UseCase o_useCase = TestUtilsUseCase.CreateUnsavedDefaultUseCase();
+			UseCase useCase = TestUtilsUseCase.CreateUnsavedDefaultUseCase();
 			// GetRandomInt(0, 50) gives a random point value; the exact value does not matter,
 			// only that one is set.
-			o_useCase.PointsAssigned = TestUtils.GetRandomInt(0, 50);
+			useCase.PointsAssigned = TestUtils.GetRandomInt(0, 50);
 
-			Assert.IsNull(o_useCase.PointsBaseline);
-			o_useCase.SetBaseline();
+			Assert.IsNull(useCase.PointsBaseline);
+			useCase.SetBaseline();
 			// A use case with no drop keeps a null baseline after SetBaseline, even when points
 			// are assigned.
-			Assert.AreEqual(null, o_useCase.PointsBaseline);
+			Assert.AreEqual(null, useCase.PointsBaseline);
         }
 
         [Test]
         public void Test_SetBaseline_UseCase_BelongsToDrop()
         {
-			UseCase o_useCase = TestUtilsUseCase.CreateUnsavedValidUseCase();
-			Drop o_Drop = TestUtilsDrop.CreateUnsavedValidDrop();
-		    o_Drop.UseCases.Add(o_useCase);
+			UseCase useCase = TestUtilsUseCase.CreateUnsavedValidUseCase();
+			Drop drop = TestUtilsDrop.CreateUnsavedValidDrop();
+		    drop.UseCases.Add(useCase);
             // The drop is saved before the use case, so the use case's link to the drop refers to
             // a stored drop.
-            o_Drop.Save();
-            o_useCase.Save();
-			o_useCase.PointsAssigned = TestUtils.GetRandomInt(0, 50);
+            drop.Save();
+            useCase.Save();
+			useCase.PointsAssigned = TestUtils.GetRandomInt(0, 50);
 
-			Assert.IsNull(o_useCase.PointsBaseline);
-		    o_useCase.SetBaseline();
+			Assert.IsNull(useCase.PointsBaseline);
+		    useCase.SetBaseline();
 			// When the use case belongs to a drop, SetBaseline copies PointsAssigned into
 			// PointsBaseline.
-			Assert.AreEqual(o_useCase.PointsAssigned, o_useCase.PointsBaseline);
+			Assert.AreEqual(useCase.PointsAssigned, useCase.PointsBaseline);
         }
 
         [Test]

@@ -43,7 +43,7 @@ namespace UseCaseManager.Test.Logic
         }
 
         [Test]
-        public void TestMethod1()
+        public void Test_CreateTemplateProjectUseCases()
         {
             //create data
             Project project = TestUtilsProject.CreateUnsavedValidProject();

@@ -37,7 +37,7 @@ namespace UseCaseManager.UI
             // Unlike the parameterless constructor, this one demands a drop so the option lists
             // can be filled at once.
             if (drop == null) throw new ArgumentNullException("drop");
-            CreateUseSelector();
+            CreateUseCaseSelector();
             DropBeingAssigned = drop;
         }
 
@@ -49,10 +49,10 @@ namespace UseCaseManager.UI
 
         public UseCasesSelectorControl()
         {
-            CreateUseSelector();
+            CreateUseCaseSelector();
         }
 
-        private void CreateUseSelector()
+        private void CreateUseCaseSelector()
         {
             UseCaseMultiSelector = GlobalUIRegistry.ControlFactory.CreateMultiSelector<UseCase>();
             _buttonGroupControlWin = new ButtonGroupControlWin(GlobalUIRegistry.ControlFactory);
@@ -97,8 +97,8 @@ namespace UseCaseManager.UI
                     // Offers use cases with no drop or already in this drop, so use cases of other
                     // drops are not listed.
                     Criteria noDropCriteria = new Criteria("DropID", Criteria.ComparisonOp.Is, "NULL");
-                    Criteria notThisDropCriteria = new Criteria("DropID", Criteria.ComparisonOp.Equals, _dropBeingAssigned.DropID);
-                    Criteria includeNullDropCriteria = new Criteria(noDropCriteria, Criteria.LogicalOp.Or, notThisDropCriteria);
+                    Criteria thisDropCriteria = new Criteria("DropID", Criteria.ComparisonOp.Equals, _dropBeingAssigned.DropID);
+                    Criteria includeNullDropCriteria = new Criteria(noDropCriteria, Criteria.LogicalOp.Or, thisDropCriteria);
                     BusinessObjectCollection<UseCase> availableUseCases = Broker.GetBusinessObjectCollection<UseCase>(includeNullDropCriteria);
                     // Sorted by package so related use cases sit together in the list.
                     availableUseCases.Sort("PackageID", true, true);

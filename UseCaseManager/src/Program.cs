@@ -87,10 +87,10 @@ namespace UseCaseManager
         /// <param name="programForm"></param>
         public static void SetupMainForm(IFormHabanero programForm)
         {
-            IControlFactory controlFactury = new ControlFactoryWin();
+            IControlFactory controlFactory = new ControlFactoryWin();
             // The menu is built from the factory created here, but the closing prompt uses
             // GlobalUIRegistry.ControlFactory.
-            IMainMenuHabanero mainMenuWin = SetupMainMenu(programForm, controlFactury, new MenuBuilderWin(controlFactury));
+            IMainMenuHabanero mainMenuWin = SetupMainMenu(programForm, controlFactory, new MenuBuilderWin(controlFactory));
 
             mainMenuWin.DockInForm(programForm);
             programForm.Text = GlobalRegistry.ApplicationName + " " + GlobalRegistry.ApplicationVersion;
@@ -173,8 +173,8 @@ namespace UseCaseManager
             MenuItemCreator projectsGridControlItem = new UseCaseManager.UI.Menu.ProjectsGridControlMenuItem();
             projectsGridControlItem.AddToMenu(useCasesMenu, controlFactory);
 
-            MenuItemCreator projectsPackagesMenuItem = new UseCaseManager.UI.Menu.PackagesAndUseCasesControlMenuItem();
-            projectsPackagesMenuItem.AddToMenu(useCasesMenu, controlFactory);
+            MenuItemCreator packagesAndUseCasesMenuItem = new UseCaseManager.UI.Menu.PackagesAndUseCasesControlMenuItem();
+            packagesAndUseCasesMenuItem.AddToMenu(useCasesMenu, controlFactory);
 
 
             MenuItemCreator useCaseAndUseCaseStepsMenuItem =new UseCaseManager.UI.Menu.UseCasesAndUseCaseStepsControlMenuItem();
@@ -184,8 +184,8 @@ namespace UseCaseManager
                 new UseCaseManager.UI.Menu.ReleasesAndDropsControlMenuItem();
             releasesAndDropsMenuItem.AddToMenu(useCasesMenu, controlFactory);
 
-            MenuItemCreator dropDetailsMenuItem = new UseCaseManager.UI.Menu.ReleaseDropsPlanningControlMenuItem();
-            dropDetailsMenuItem.AddToMenu(useCasesMenu, controlFactory);
+            MenuItemCreator dropPlanningMenuItem = new UseCaseManager.UI.Menu.ReleaseDropsPlanningControlMenuItem();
+            dropPlanningMenuItem.AddToMenu(useCasesMenu, controlFactory);
 
             MenuItemCreator dropCompletionMenuItem = new UseCaseManager.Menu.DropCompletionControlMenuItem();
             dropCompletionMenuItem.AddToMenu(useCasesMenu, controlFactory);
