@@ -106,44 +106,34 @@ namespace UseCaseManager.UI
             ssAssigned.ChartType = SeriesChartType.Line;
             ssBaseline.ChartType = SeriesChartType.Line;
             ssCompleted.ChartType = SeriesChartType.Line;
-            //Create Colours for use
-            Color DarkSlateBlue = Color.DarkSlateBlue;
-            Color White = Color.White;
-            Color DarkOrange = Color.DarkOrange;
-            // These names do not match their colours: Orange and Green are white and give the
-            // markers a white fill.
-            Color Orange = Color.White;
-            Color LawnGreen = Color.LawnGreen;
-            Color Green = Color.White;
-
             //Assign colours to each series
             ssAssigned.BorderWidth = 3;
-            ssAssigned.BorderColor = DarkSlateBlue;
+            ssAssigned.BorderColor = Color.DarkSlateBlue;
             ssAssigned.BorderDashStyle = ChartDashStyle.Dash;
             ssAssigned.MarkerStyle = MarkerStyle.Circle;
             ssAssigned.MarkerSize = 5;
-            ssAssigned.MarkerColor = White;
-            ssAssigned.MarkerBorderColor = DarkSlateBlue;
+            ssAssigned.MarkerColor = Color.White;
+            ssAssigned.MarkerBorderColor = Color.DarkSlateBlue;
             ssAssigned.MarkerBorderWidth = 1;
 
-            ssBaseline.Color = DarkOrange;
+            ssBaseline.Color = Color.DarkOrange;
             ssBaseline.BorderWidth = 3;
-            ssBaseline.BorderColor = DarkOrange;
+            ssBaseline.BorderColor = Color.DarkOrange;
             ssBaseline.BorderDashStyle = ChartDashStyle.Dot;
             ssBaseline.MarkerStyle = MarkerStyle.Triangle;
             ssBaseline.MarkerSize = 5;
-            ssBaseline.MarkerColor = Orange;
-            ssBaseline.MarkerBorderColor = DarkOrange;
+            ssBaseline.MarkerColor = Color.White;
+            ssBaseline.MarkerBorderColor = Color.DarkOrange;
             ssBaseline.MarkerBorderWidth = 1;
 
-            ssCompleted.Color = LawnGreen;
+            ssCompleted.Color = Color.LawnGreen;
             ssCompleted.BorderWidth = 3;
-            ssCompleted.BorderColor = LawnGreen;
+            ssCompleted.BorderColor = Color.LawnGreen;
             ssCompleted.BorderDashStyle = ChartDashStyle.Solid;
             ssCompleted.MarkerStyle = MarkerStyle.Square;
             ssCompleted.MarkerSize = 5;
-            ssCompleted.MarkerColor = Green;
-            ssCompleted.MarkerBorderColor = LawnGreen;
+            ssCompleted.MarkerColor = Color.White;
+            ssCompleted.MarkerBorderColor = Color.LawnGreen;
             ssCompleted.MarkerBorderWidth = 1;
             //Add into the chart
             _chart.Series.Add(ssAssigned);

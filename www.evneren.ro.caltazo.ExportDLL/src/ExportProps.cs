@@ -5,11 +5,11 @@ namespace www.evneren.ro.caltazo.ExportDLL
     /// </summary>
     public class ExportProps : object
     {
-        private string _NameProp = ((string)(null));
+        private string _NameProp;
 
-        private string _DisplayNameProp = ((string)(null));
+        private string _DisplayNameProp;
 
-        private string _Format = ((string)(null));
+        private string _Format;
 
         public ExportProps() : 
                 base()
